@@ -98,6 +98,7 @@ namespace GalviZa.Droid
         public void OnModelsLoaded()
         {
             System.Console.WriteLine("LOADED");
+            MessagingCenter.Send(new Page(), "hkServicesReady");
         }
 
         public void OnValidSDK()

@@ -8,7 +8,7 @@ using Android.Graphics;
 using GalviZa.CustomRenderers;
 using Android.Text.Style;
 using Android.Text;
-[assembly: ExportRenderer(typeof(Label), typeof(GalviZa.Droid.CustomRenderers.CustomLabelRenderer))]
+[assembly: ExportRenderer(typeof(CustomLabel), typeof(GalviZa.Droid.CustomRenderers.CustomLabelRenderer))]
 namespace GalviZa.Droid.CustomRenderers
 {
     public class CustomLabelRenderer : LabelRenderer
@@ -24,8 +24,8 @@ namespace GalviZa.Droid.CustomRenderers
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
-            // Throws for a Label that is not a CustomLabel; only a null element is guarded
-            // against.
+            // Exported for CustomLabel only, so the element is always one; a null element is
+            // guarded against.
             var label = (CustomLabel)Element;
             if (label == null)
                 return;

@@ -9,6 +9,7 @@ using Com.Rentania.Humansdk;
 using System.Collections.Generic;
 
 [assembly: Dependency(typeof(GetData))]
+[assembly: Dependency(typeof(Functions))]
 namespace GalviZa.Droid.Interfaces
 {
     /// <summary>
