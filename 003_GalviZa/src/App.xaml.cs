@@ -13,7 +13,6 @@ using GalviZa.Objects;
 using GalviZa.Pages;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Skeleton;
 using System.Linq;
 using GalviZa.Helpers;
 using ICSharpCode.SharpZipLib.Zip;

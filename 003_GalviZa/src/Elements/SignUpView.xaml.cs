@@ -218,7 +218,7 @@ namespace GalviZa.Elements
                                 });
                                 // A success result means the email is free. Any other result,
                                 // including a failed request, is reported as "already in use".
-                                if (checkExists.success)
+                                if (checkExists != null && checkExists.success)
                                 {
                                     // Only fetches a store receipt while a purchase is marked as
                                     // in progress; otherwise the receipt already held in

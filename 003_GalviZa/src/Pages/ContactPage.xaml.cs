@@ -4,7 +4,8 @@ using GalviZa.Helpers;
 using GalviZa.Objects;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.PlatformConfiguration;
+using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using Switch = Xamarin.Forms.Switch;
 
 namespace GalviZa.Pages

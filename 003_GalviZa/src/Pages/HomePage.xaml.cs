@@ -5,7 +5,7 @@ using Xamarin.Forms;
 using GalviZa.Helpers;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using PanCardView;
 using GalviZa.Objects;
 

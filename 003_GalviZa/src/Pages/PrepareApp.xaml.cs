@@ -6,7 +6,7 @@ using GalviZa.Objects;
 using GalviZa.Helpers;
 
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using Xamarin.Essentials;
 
 namespace GalviZa.Pages

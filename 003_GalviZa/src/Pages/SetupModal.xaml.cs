@@ -6,7 +6,7 @@ using static GalviZa.Helpers.Utilities;
 using System;
 using Rg.Plugins.Popup.Contracts;
 using GalviZa.Elements;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using Xamarin.Forms.Xaml;
 
 namespace GalviZa.Pages

@@ -4,7 +4,7 @@ using GalviZa.Objects;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using static GalviZa.Helpers.Utilities;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using Xamarin.Forms.Xaml;
 
 namespace GalviZa.Pages
