@@ -52,9 +52,8 @@ namespace GalviZa.Elements
             correctAnswers = 0;
             skippedQuestions = 0;
             currentQuestion = -1;
-            // Options 3 to 6 are hidden here and are only shown again by SetupNextQuestion when a
-            // question has text for them. ResetQuestion does not hide them, so an option made
-            // visible by an earlier question stays visible within the same run.
+            // Options 3 to 6 are hidden here and by ResetQuestion, and are only shown again by
+            // SetupNextQuestion when a question has text for them.
             option3.IsVisible = false;
             option4.IsVisible = false;
             option5.IsVisible = false;
@@ -70,6 +69,7 @@ namespace GalviZa.Elements
             choice1.FontSize = choice2.FontSize = choice3.FontSize = choice4.FontSize = choice5.FontSize = choice6.FontSize = 16;
             option1.HasShadow = option2.HasShadow = option3.HasShadow = option4.HasShadow = option5.HasShadow = option6.HasShadow = false;
             check1.BackgroundColor = check2.BackgroundColor = check3.BackgroundColor = check4.BackgroundColor = check5.BackgroundColor = check6.BackgroundColor = Color.Transparent;
+            option3.IsVisible = option4.IsVisible = option5.IsVisible = option6.IsVisible = false;
         }
 
         async void SetupNextQuestion()

@@ -127,6 +127,11 @@ namespace GalviZa.Elements
 
             forgottenPassword.GestureRecognizers.Add(tapGestureRecognizer);
 
+            // The page or modal holding this view listens for "showSignUp" to swap in the form.
+            TapGestureRecognizer signUpTapGestureRecognizer = new TapGestureRecognizer();
+            signUpTapGestureRecognizer.Tapped += (s, e) => { MessagingCenter.Send<View>(this, "showSignUp"); };
+            signUpLink.GestureRecognizers.Add(signUpTapGestureRecognizer);
+
             submitLogin.Clicked += async (s, e) =>
             {
                 if (!Utilities.IsOnline()) { Utilities.ShowOfflineMessage(); return; }

@@ -780,11 +780,11 @@ namespace GalviZa.Pages
                 }
             }
 
-            // The divisor is the user's completion percentage, not the number of averages. With 3
-            // below, 2 equal and a completion of 50, the rank is (3+1)/50*100 = 8.
-            double percentRank = ((scoresBelow + (0.5 * scoresEqual)) / averagePerformance) * 100;
+            // The divisor is the number of averages. With 3 below, 2 equal and 8 averages, the rank
+            // is (3+1)/8*100 = 50.
+            double percentRank = ((scoresBelow + (0.5 * scoresEqual)) / averages.Count) * 100;
 
-            // With a rank of 8 this gives 101 - round(92) = 9.
+            // With a rank of 50 this gives 101 - round(50) = 51.
             percentile = 101 - Math.Round(100 - percentRank, 0);
 
             // The web view is created and attached once; later calls only reload its page.

@@ -47,6 +47,7 @@ namespace GalviZa.Pages
                     if (nextContent != null) 
                     { 
                         NavigateToPage(nextContent);
+                        nextContent = null;
                     }
                 });
             });
@@ -195,8 +196,8 @@ namespace GalviZa.Pages
 
         /// <summary>
         /// _parent -1 lists favourites, -2 is search mode, and any other value lists that topic's
-        /// children. If there are no favourites, or the search text is empty, _contents keeps its
-        /// previous value before SetSubjects runs.
+        /// children. With no favourites the list is emptied; if the search text is empty, _contents
+        /// keeps its previous value before SetSubjects runs.
         /// </summary>
         private async void GetSubjects()
         {
@@ -212,6 +213,7 @@ namespace GalviZa.Pages
                 }
                 else
                 {
+                    _contents = new List<Objects.ContentItem>();
                     noFavouritesLabel.IsVisible = true;
                 }
             }

@@ -360,6 +360,8 @@ namespace GalviZa.Pages
             {
                 imagesTab.IsVisible = false;
                 imagesTab.SetValue(Grid.ColumnProperty, 0);
+                quizTab.SetValue(Grid.ColumnProperty, 1);
+                bodyTab.SetValue(Grid.ColumnProperty, Math.Max(0, Grid.GetColumn(bodyTab) - 1));
                 tabBar.ColumnDefinitions.RemoveAt(1);
             }
             // This is called directly so the fixed column widths apply to the reduced tab bar
@@ -1150,6 +1152,7 @@ namespace GalviZa.Pages
         {
             try
             {
+                contentLoaded = true;
                 await SetBackgroundViewColour(subscribedContent);
                 // The whole article is HTML-encoded before it goes inside a single-quoted
                 // JavaScript string, so quotes in the markup become entities and cannot end the
@@ -1175,6 +1178,7 @@ namespace GalviZa.Pages
 
                 if (webView == null) return;
 
+                contentLoaded = true;
                 // The sender is looked up by identity in contents. An event from a view that was
                 // never added returns -1 and is ignored.
                 int index = contents.IndexOf(webView);
