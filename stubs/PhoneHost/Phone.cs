@@ -21,7 +21,7 @@ namespace PhoneHost
         static Phone current;
         static readonly ConcurrentQueue<Dialog> dialogs = new ConcurrentQueue<Dialog>();
 
-        readonly Screen screen = new Screen();
+        Screen screen = new Screen();
         readonly bool interactive;
         Page shown, top;
 
@@ -65,6 +65,9 @@ namespace PhoneHost
             Directory.CreateDirectory(storageFolder);
             Environment.SetEnvironmentVariable("HOME", storageFolder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", storageFolder);
+            // .NET finds MyDocuments at HOME/Documents, and only once it exists; an app's own
+            // files folder always does on the phone.
+            Directory.CreateDirectory(Path.Combine(storageFolder, "Documents"));
             if (loop == null)
             {
                 loop = new MainLoop();
@@ -75,6 +78,23 @@ namespace PhoneHost
                     MessagingCenter.Subscribe<Page, AlertArguments>(dialogs, Page.AlertSignalName, (page, args) => dialogs.Enqueue(Dialog.Alert(args)));
                     MessagingCenter.Subscribe<Page, ActionSheetArguments>(dialogs, Page.ActionSheetSignalName, (page, args) => dialogs.Enqueue(Dialog.ActionSheet(args)));
                     MessagingCenter.Subscribe<Page, PromptArguments>(dialogs, Page.PromptSignalName, (page, args) => dialogs.Enqueue(Dialog.Prompt(args)));
+                    return 0;
+                });
+            }
+            // A start after another in this process: the last app's popups and (once collected)
+            // its message subscriptions go with it, as with a new process.
+            if (current != null)
+            {
+                loop.Invoke(() => PopupNavigation.Instance.PopAllAsync(false));
+                loop.WaitIdle(() => false);
+                loop.Invoke(() =>
+                {
+                    Application.Current = current.App = null;
+                    current.shown = current.top = null;
+                    current.screen = new Screen();
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    GC.Collect();
                     return 0;
                 });
             }
@@ -235,10 +255,12 @@ namespace PhoneHost
                 foreach (Page laidOut in new[] { page }.Concat(page.Descendants().OfType<Page>()))
                 {
                     laidOut.Layout(new Rectangle(0, 0, Device.Info.ScaledScreenSize.Width, Device.Info.ScaledScreenSize.Height));
-                    if (added.Count > 0)
-                    {
-                        laidOut.ForceLayout();
-                    }
+                }
+                // Outer ones first (Descendants goes level by level), so each gets its new size.
+                foreach (Element element in added.Count > 0 ? new[] { page }.Concat(page.Descendants()) : new Element[0])
+                {
+                    (element as Page)?.ForceLayout();
+                    (element as Layout)?.ForceLayout();
                 }
             }
             Page now = CurrentPage();
@@ -296,33 +318,35 @@ namespace PhoneHost
 
             public void Answer(string answer) => setResult(answer);
 
-            static string Show(string kind, string title, string message, List<string> options)
+            static string Show(string kind, string title, string message, string choices)
             {
-                string text = "** " + kind + ": " + title + (string.IsNullOrEmpty(message) ? "" : Environment.NewLine + "   " + message);
-                return text + Environment.NewLine + "   " + string.Join("  ", options.Select((o, i) => "(" + (i + 1) + ") " + o));
+                return "** " + kind + ": " + title + (string.IsNullOrEmpty(message) ? "" : Environment.NewLine + "   " + message) + Environment.NewLine + "   " + choices;
+            }
+
+            static Dialog Choose(string kind, string title, string message, IEnumerable<string> options)
+            {
+                var dialog = new Dialog { options = options.Where(o => o != null).ToList() };
+                dialog.Text = Show(kind, title, message, string.Join("  ", dialog.options.Select((o, i) => "(" + (i + 1) + ") " + o)));
+                return dialog;
             }
 
             public static Dialog Alert(AlertArguments args)
             {
-                var dialog = new Dialog { options = new[] { args.Accept, args.Cancel }.Where(o => o != null).ToList() };
-                dialog.Text = Show("Alert", args.Title, args.Message, dialog.options);
+                Dialog dialog = Choose("Alert", args.Title, args.Message, new[] { args.Accept, args.Cancel });
                 dialog.setResult = answer => args.SetResult(args.Accept != null && dialog.Pick(answer) == args.Accept);
                 return dialog;
             }
 
             public static Dialog ActionSheet(ActionSheetArguments args)
             {
-                var options = (args.Buttons ?? Enumerable.Empty<string>()).Concat(new[] { args.Destruction, args.Cancel }).Where(o => o != null).ToList();
-                var dialog = new Dialog { options = options };
-                dialog.Text = Show("Choose", args.Title, null, options);
+                Dialog dialog = Choose("Choose", args.Title, null, (args.Buttons ?? Enumerable.Empty<string>()).Concat(new[] { args.Destruction, args.Cancel }));
                 dialog.setResult = answer => args.SetResult(dialog.Pick(answer) ?? args.Cancel);
                 return dialog;
             }
 
             public static Dialog Prompt(PromptArguments args)
             {
-                var dialog = new Dialog { options = new[] { args.Accept, args.Cancel }.Where(o => o != null).ToList() };
-                dialog.Text = Show("Prompt", args.Title, args.Message, dialog.options) + Environment.NewLine + "   (type the text to accept it, or " + args.Cancel + ")";
+                var dialog = new Dialog { Text = Show("Prompt", args.Title, args.Message, "(type the text, or " + args.Cancel + " to cancel)") };
                 dialog.setResult = answer => args.SetResult(answer == null || string.Equals(answer.Trim(), args.Cancel, StringComparison.OrdinalIgnoreCase) ? null : answer);
                 return dialog;
             }

@@ -158,13 +158,15 @@ namespace PhoneHost
 
         /// <summary>
         /// Waits until the main thread has been quiet for a while: nothing queued or running, no
-        /// timer due soon, no async void method still waiting (an HTTP call, a delay; one that
-        /// waits longer than opsQuiet, for a user say, stops counting), and no work running on the
-        /// thread pool (Task.Run), whose results may come back to it. Returns false as soon as
+        /// timer due soon, no async void method still waiting (an HTTP call, a delay) and no work
+        /// running on the thread pool (Task.Run), whose results may come back to it. Something
+        /// that keeps waiting (for a user, say) counts only until the main thread has been quiet
+        /// for opsQuietMs; and after maxMs the wait ends anyway. Returns false as soon as
         /// interrupt says so.
         /// </summary>
-        public bool WaitIdle(Func<bool> interrupt, int quietMs = 100, int opsQuietMs = 2500)
+        public bool WaitIdle(Func<bool> interrupt, int quietMs = 100, int opsQuietMs = 2500, int maxMs = 30000)
         {
+            DateTime start = DateTime.UtcNow, poolBusy = start;
             lock (gate)
             {
                 while (true)
@@ -178,11 +180,11 @@ namespace PhoneHost
                     ThreadPool.GetMaxThreads(out int max, out _);
                     if (max - available > (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0) || ThreadPool.PendingWorkItemCount > 0)
                     {
-                        lastWork = now;
+                        poolBusy = now;
                     }
-                    bool timerSoon = timers.Any(t => t.due - now < TimeSpan.FromMilliseconds(quietMs * 3));
+                    bool waiting = Volatile.Read(ref operations) > 0 || (now - poolBusy).TotalMilliseconds < quietMs || timers.Any(t => t.due - now < TimeSpan.FromMilliseconds(quietMs * 3));
                     double quiet = (now - lastWork).TotalMilliseconds;
-                    if (work.Count == 0 && !busy && !dirty && !timerSoon && quiet >= (Volatile.Read(ref operations) > 0 ? opsQuietMs : quietMs))
+                    if ((work.Count == 0 && !busy && !dirty && quiet >= (waiting ? opsQuietMs : quietMs)) || (now - start).TotalMilliseconds > maxMs)
                     {
                         return true;
                     }

@@ -4,9 +4,6 @@ using System;
 using PhoneHost;
 
 string storage = Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone";
-// Before anything else, so the app's folders (database, images, preferences) are in the storage.
-Environment.SetEnvironmentVariable("HOME", System.IO.Path.GetFullPath(storage));
-Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.GetFullPath(storage));
 Console.WriteLine("Commands: tap N, type N text, pick N index, toggle N, back, sleep, resume, quit");
 Phone phone = Phone.Start(storage, true);
 string command = "";
@@ -26,6 +23,11 @@ while (command != null && command.Trim() != "quit")
     catch (ArgumentException e)
     {
         Console.WriteLine(e.Message);
+    }
+    catch (Exception e)
+    {
+        // On the phone this would end the app.
+        Console.WriteLine("UNHANDLED: " + e);
     }
     Console.Write("> ");
     command = Console.ReadLine();

@@ -86,7 +86,11 @@ namespace PhoneHost
             switch (element)
             {
                 case Label label:
-                    if (!inTappable)
+                    if (Taps(label).Any())
+                    {
+                        AddIfEnabled(label, "tap: " + Describe(label), "tap", _ => Tap(label.GestureRecognizers, label));
+                    }
+                    else if (!inTappable)
                     {
                         Text(LabelText(label));
                     }
@@ -96,7 +100,9 @@ namespace PhoneHost
                     }
                     return;
                 case Button button:
-                    AddIfEnabled(button, "[ " + button.Text + " ]", "tap", _ => button.SendClicked());
+                    // A button with a border is shown with a double one (a selected choice, say).
+                    string edge = button.BorderWidth > 0 ? "[" : "";
+                    AddIfEnabled(button, edge + "[ " + button.Text + " ]" + edge.Replace("[", "]"), "tap", _ => button.SendClicked());
                     return;
                 case Entry entry:
                     AddIfEnabled(entry, "Entry: " + Typed(entry.Text, entry.IsPassword) + Placeholder(entry.Placeholder), "type", value =>
@@ -113,11 +119,24 @@ namespace PhoneHost
                     });
                     return;
                 case Switch toggle:
-                    AddIfEnabled(toggle, "Switch: " + (toggle.IsToggled ? "on" : "off") + (toggle.ClassId != null ? " (" + toggle.ClassId + ")" : ""), "toggle", _ => toggle.IsToggled = !toggle.IsToggled);
+                    AddIfEnabled(toggle, "Switch: " + (toggle.IsToggled ? "on" : "off"), "toggle", _ => toggle.IsToggled = !toggle.IsToggled);
                     return;
                 case Picker picker:
                     string items = string.Join(", ", picker.Items.Select((item, i) => i + "=" + item));
-                    AddIfEnabled(picker, "Picker " + picker.Title + ": " + (picker.SelectedItem ?? "(none)") + " [" + items + "]", "pick", value => picker.SelectedIndex = int.Parse(value));
+                    AddIfEnabled(picker, "Picker " + picker.Title + ": " + (picker.SelectedItem ?? "(none)") + " [" + items + "]", "pick", value =>
+                    {
+                        if (!int.TryParse(value, out int index) || index < 0 || index >= picker.Items.Count)
+                        {
+                            throw new ArgumentException("pick takes an item's index, 0 to " + (picker.Items.Count - 1));
+                        }
+                        picker.SelectedIndex = index;
+                    });
+                    return;
+                case Image image when !Taps(image).Any():
+                    if (!inTappable && image.Source is FileImageSource)
+                    {
+                        Text(Describe(image));
+                    }
                     return;
                 case ProgressBar progress:
                     Text("Progress: " + Math.Round(progress.Progress * 100) + "%");
@@ -195,7 +214,7 @@ namespace PhoneHost
             var texts = new List<string>();
             var images = new List<string>();
             Collect(element, texts, images);
-            return texts.Count > 0 ? string.Join(" | ", texts) : images.Count > 0 ? "<" + string.Join(", ", images) + ">" : "";
+            return texts.Count > 0 ? string.Join(" | ", texts) : "<" + (images.Count > 0 ? string.Join(", ", images) : element.GetType().Name) + ">";
         }
 
         static void Collect(Element element, List<string> texts, List<string> images)
@@ -254,9 +273,9 @@ namespace PhoneHost
             {
                 pages.Add(File.ReadAllText(file));
             }
-            foreach (string script in web.InjectedScripts)
+            foreach (Match call in web.InjectedScripts.SelectMany(script => Regex.Matches(script, @"\w+\((?:'(?:[^'\\]|\\.)*'|[^()'])*\)")))
             {
-                List<string> arguments = Regex.Matches(script, @"'((?:[^'\\]|\\.)*)'|(-?[\d.]+)").Select(m => m.Value.Trim('\'')).ToList();
+                List<string> arguments = Regex.Matches(call.Value, @"'(?:[^'\\]|\\.)*'|-?\d[\d.]*").Select(m => m.Value.Trim('\'')).ToList();
                 string html = arguments.Select(WebUtility.HtmlDecode).FirstOrDefault(a => a.Contains("<"));
                 if (html != null)
                 {
@@ -264,7 +283,7 @@ namespace PhoneHost
                 }
                 else if (arguments.Count > 1)
                 {
-                    Text("(page script: " + script.Trim() + ")");
+                    Text("(page script: " + call.Value + ")");
                 }
             }
             foreach (string page in pages)

@@ -32,12 +32,7 @@ namespace PhoneHost
         /// </summary>
         public static void SetUpBody(Action modelsLoaded)
         {
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                Console.WriteLine("VALID");
-                Console.WriteLine("LOADED");
-                modelsLoaded();
-            });
+            Device.BeginInvokeOnMainThread(modelsLoaded);
         }
     }
 

@@ -42,30 +42,31 @@ namespace Rg.Plugins.Popup.Services
 
         /// <summary>
         /// The popup takes the main page as its parent, so it finds the app's resources and alerts.
+        /// Like the other calls, it runs on the main thread whichever thread asks.
         /// </summary>
-        public async Task PushAsync(PopupPage page, bool animate = true)
+        public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(async () =>
         {
             page.Parent = Application.Current?.MainPage;
             pages.Add(page);
             await page.Appear();
-        }
+        });
 
-        public Task PopAsync(bool animate = true)
+        public Task PopAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
         {
             if (pages.Count == 0)
             {
                 throw new InvalidOperationException("There is no popup to pop.");
             }
             return RemovePageAsync(pages[pages.Count - 1]);
-        }
+        });
 
-        public async Task PopAllAsync(bool animate = true)
+        public Task PopAllAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(async () =>
         {
             foreach (PopupPage page in pages.AsEnumerable().Reverse().ToList())
             {
                 await RemovePageAsync(page);
             }
-        }
+        });
 
         internal async Task RemovePageAsync(PopupPage page)
         {
