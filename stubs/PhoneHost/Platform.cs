@@ -28,6 +28,9 @@ namespace PhoneHost
         readonly List<(DateTime due, TimeSpan interval, Func<bool> callback)> timers = new List<(DateTime, TimeSpan, Func<bool>)>();
         bool busy, dirty;
         int operations;
+        // Pool threads busy with work not the app's (a test runner's own): those busy when the
+        // loop was made, or the fewest seen since.
+        int idleBusy;
         DateTime lastWork = DateTime.UtcNow;
 
         public readonly Thread Thread;
@@ -36,6 +39,9 @@ namespace PhoneHost
 
         public MainLoop()
         {
+            ThreadPool.GetAvailableThreads(out int available, out _);
+            ThreadPool.GetMaxThreads(out int max, out _);
+            idleBusy = max - available;
             Thread = new Thread(Run) { IsBackground = true, Name = "main" };
             Thread.Start();
         }
@@ -178,7 +184,8 @@ namespace PhoneHost
                     DateTime now = DateTime.UtcNow;
                     ThreadPool.GetAvailableThreads(out int available, out _);
                     ThreadPool.GetMaxThreads(out int max, out _);
-                    if (max - available > (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0) || ThreadPool.PendingWorkItemCount > 0)
+                    idleBusy = Math.Min(idleBusy, max - available);
+                    if (max - available > idleBusy || ThreadPool.PendingWorkItemCount > 0)
                     {
                         poolBusy = now;
                     }

@@ -40,18 +40,20 @@ namespace Rg.Plugins.Popup.Services
 
         public IReadOnlyList<PopupPage> PopupStack => pages;
 
+        static Task OnMainThread(Func<Task> action) => Device.IsInvokeRequired ? Device.InvokeOnMainThreadAsync(action) : action();
+
         /// <summary>
         /// The popup takes the main page as its parent, so it finds the app's resources and alerts.
         /// Like the other calls, it runs on the main thread whichever thread asks.
         /// </summary>
-        public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(async () =>
+        public Task PushAsync(PopupPage page, bool animate = true) => OnMainThread(async () =>
         {
             page.Parent = Application.Current?.MainPage;
             pages.Add(page);
             await page.Appear();
         });
 
-        public Task PopAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
+        public Task PopAsync(bool animate = true) => OnMainThread(() =>
         {
             if (pages.Count == 0)
             {
@@ -60,7 +62,7 @@ namespace Rg.Plugins.Popup.Services
             return RemovePageAsync(pages[pages.Count - 1]);
         });
 
-        public Task PopAllAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(async () =>
+        public Task PopAllAsync(bool animate = true) => OnMainThread(async () =>
         {
             foreach (PopupPage page in pages.AsEnumerable().Reverse().ToList())
             {
