@@ -7,6 +7,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GalviZa;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -75,14 +76,12 @@ namespace PhoneHost
                 {
                     Platform.Init(loop);
                     Services.Register();
-                    MessagingCenter.Subscribe<Page, AlertArguments>(dialogs, Page.AlertSignalName, (page, args) => dialogs.Enqueue(Dialog.Alert(args)));
-                    MessagingCenter.Subscribe<Page, ActionSheetArguments>(dialogs, Page.ActionSheetSignalName, (page, args) => dialogs.Enqueue(Dialog.ActionSheet(args)));
-                    MessagingCenter.Subscribe<Page, PromptArguments>(dialogs, Page.PromptSignalName, (page, args) => dialogs.Enqueue(Dialog.Prompt(args)));
                     return 0;
                 });
             }
-            // A start after another in this process: the last app's popups and (once collected)
-            // its message subscriptions go with it, as with a new process.
+            // A start after another in this process: the last app's popups and message
+            // subscriptions go with it, as with a new process (its pages never disappeared, so
+            // theirs would keep it, and its own, alive).
             if (current != null)
             {
                 loop.Invoke(() => PopupNavigation.Instance.PopAllAsync(false));
@@ -92,9 +91,7 @@ namespace PhoneHost
                     Application.Current = current.App = null;
                     current.shown = current.top = null;
                     current.screen = new Screen();
-                    GC.Collect();
-                    GC.WaitForPendingFinalizers();
-                    GC.Collect();
+                    typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                     return 0;
                 });
             }
@@ -104,6 +101,9 @@ namespace PhoneHost
             loop.Invoke(() =>
             {
                 Device.SetFlags(new[] { "AppTheme_Experimental", "RadioButton_Experimental" });
+                MessagingCenter.Subscribe<Page, AlertArguments>(dialogs, Page.AlertSignalName, (page, args) => dialogs.Enqueue(Dialog.Alert(args)));
+                MessagingCenter.Subscribe<Page, ActionSheetArguments>(dialogs, Page.ActionSheetSignalName, (page, args) => dialogs.Enqueue(Dialog.ActionSheet(args)));
+                MessagingCenter.Subscribe<Page, PromptArguments>(dialogs, Page.PromptSignalName, (page, args) => dialogs.Enqueue(Dialog.Prompt(args)));
                 phone.App = new App();
                 // LoadApplication: the app is shown and started.
                 phone.App.SendStart();

@@ -52,7 +52,7 @@ namespace PhoneHost
             {
                 if (models != null)
                 {
-                    foreach (string model in models.Where(m => !IsModelDownloaded(m)))
+                    foreach (string model in models)
                     {
                         File.AppendAllLines(Downloads, new[] { model });
                         Console.WriteLine("DOWNLOADED " + model);
