@@ -78,7 +78,7 @@ namespace GalviZa.Tests
             f.Tap("<menu>");
             string list = f.Tap("Your Favourites");
             PhoneFixture.Shows("tap: The Heart", list);
-            PhoneFixture.Shows("tap: The Head", list);
+            Assert.True(list.IndexOf("tap: The Heart") < list.IndexOf("tap: The Head"), "newest favourite first");
             Assert.Equal(new[] { 5413, 175 }, f.Account(email)?.GetProperty("Favourites").EnumerateArray().Select(e => e.GetInt32()));
 
             f.Restart();

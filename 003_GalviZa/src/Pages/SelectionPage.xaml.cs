@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
@@ -209,7 +210,8 @@ namespace GalviZa.Pages
                     // The stored favourites are reversed, so the last stored entries are shown
                     // first.
                     favourites.Reverse();
-                    _contents = await App.Database.GetContentItems(favourites);
+                    // The query returns rows in table order, so they are put back in list order.
+                    _contents = (await App.Database.GetContentItems(favourites)).OrderBy(c => favourites.IndexOf(c.ID)).ToList();
                 }
                 else
                 {
