@@ -36,11 +36,6 @@ namespace PanCardView
             set { SetValue(SelectedIndexProperty, value); }
         }
 
-        /// <summary>
-        /// The item at SelectedIndex, or null when there is none.
-        /// </summary>
-        public object SelectedItem => SelectedIndex >= 0 && SelectedIndex < items.Count ? items[SelectedIndex] : null;
-
         public int ItemsCount => items.Count;
 
         /// <summary>

@@ -1,6 +1,6 @@
 // Stands in for Plugin.InAppBilling: the phone's store billing. The store here sells the products
 // of its own catalogue but takes no payment, so a purchase asked for is not completed and there
-// are no past purchases. Only a test's own call to SetPurchase records one.
+// are no past purchases.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,8 +27,6 @@ namespace Plugin.InAppBilling
             ("premium.yearly", ItemType.Subscription, "£29.99", 29990000)
         };
 
-        readonly List<(ItemType type, InAppBillingPurchase purchase)> purchases = new List<(ItemType, InAppBillingPurchase)>();
-
         public Task<bool> ConnectAsync(bool enablePendingPurchases)
         {
             return Task.FromResult(true);
@@ -45,12 +43,11 @@ namespace Plugin.InAppBilling
         }
 
         /// <summary>
-        /// Null, as for a purchase the user did not complete: no payment can be made here. A
-        /// purchase a test has recorded with SetPurchase is answered instead.
+        /// Null, as for a purchase the user did not complete: no payment can be made here.
         /// </summary>
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)
         {
-            return Task.FromResult(purchases.Select(p => p.purchase).LastOrDefault(p => p.ProductId == productId));
+            return Task.FromResult<InAppBillingPurchase>(null);
         }
 
         public Task FinalizePurchaseAsync(string purchaseToken)
@@ -60,18 +57,7 @@ namespace Plugin.InAppBilling
 
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
         {
-            return Task.FromResult(purchases.Where(p => p.type == itemType).Select(p => p.purchase).ToList().AsEnumerable());
-        }
-
-        /// <summary>
-        /// For tests only: records a purchase of a catalogue product in the given state, as the
-        /// store would after a payment. Nothing in the app calls it.
-        /// </summary>
-        public InAppBillingPurchase SetPurchase(string productId, PurchaseState state)
-        {
-            var purchase = new InAppBillingPurchase { ProductId = productId, State = state, PurchaseToken = Guid.NewGuid().ToString("N") };
-            purchases.Add((catalogue.First(p => p.id == productId).type, purchase));
-            return purchase;
+            return Task.FromResult(Enumerable.Empty<InAppBillingPurchase>());
         }
     }
 

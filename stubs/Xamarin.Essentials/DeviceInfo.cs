@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Essentials' DeviceInfo, DeviceDisplay and AppInfo: the phone is an Android
-// phone with a 1080 x 2340 pixel screen at density 3 (360 x 780 device-independent units), running
+// phone with a 1080 x 2160 pixel screen at density 2.7 (400 x 800 device-independent units), running
 // version 1.0 of the app.
 namespace Xamarin.Essentials
 {
@@ -52,7 +52,7 @@ namespace Xamarin.Essentials
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo(1080, 2340, 3);
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo(1080, 2160, 2.7);
     }
 
     public static class AppInfo
