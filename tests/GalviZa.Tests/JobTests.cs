@@ -224,7 +224,7 @@ namespace GalviZa.Tests
             f.Tap("<menu>");
             f.Tap("My Account");
 
-            PhoneFixture.Shows("setAccount(2, 9, 50, ", f.Tap("tap: Summary"));
+            Assert.Matches(@"setAccount\(2, 9, 50, \d+, false\)", f.Tap("tap: Summary"));
             PhoneFixture.Shows("The Head\n     50%", f.Tap("tap: Performance").Replace("\r", ""));
             PhoneFixture.Shows("The Head - 2/3", f.Tap("tap: Progress"));
             string details = f.Tap("tap: Account Details");

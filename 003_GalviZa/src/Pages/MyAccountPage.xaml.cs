@@ -781,8 +781,8 @@ namespace GalviZa.Pages
             }
 
             // The divisor is the number of averages. With 3 below, 2 equal and 8 averages, the rank
-            // is (3+1)/8*100 = 50.
-            double percentRank = ((scoresBelow + (0.5 * scoresEqual)) / averages.Count) * 100;
+            // is (3+1)/8*100 = 50; with no averages to compare with it is 0.
+            double percentRank = averages.Count == 0 ? 0 : ((scoresBelow + (0.5 * scoresEqual)) / averages.Count) * 100;
 
             // With a rank of 50 this gives 101 - round(50) = 51.
             percentile = 101 - Math.Round(100 - percentRank, 0);
