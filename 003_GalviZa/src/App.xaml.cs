@@ -622,9 +622,10 @@ namespace GalviZa
                         {
                             foreach (ZipEntry zipEntry in zipFile)
                             {
-                                currentCount++;
                                 if (zipEntry.IsFile)
                                 {
+                                    // Counted as the total was: files only.
+                                    currentCount++;
                                     string entryFileName = zipEntry.Name;
 
                                     byte[] buffer = new byte[4096];

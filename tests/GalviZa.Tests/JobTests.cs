@@ -121,6 +121,21 @@ namespace GalviZa.Tests
 
             PhoneFixture.Shows("3D model is a premium feature", f.Tap("tap: 3D Body"));
             Assert.IsType<PremiumPopup>(f.Top);
+
+            // A subscriber's body-only page is set up once, so it shows again after another
+            // page, and its model is loaded again after the background.
+            f.SignedIn("job5@example.com");
+            f.Premium();
+            f.Tap("<menu>");
+            f.Tap("item: 3D Body");
+            f.Tap("Skeleton in 3D");
+            f.Tap("<menu>");
+            f.Tap("tap: Settings");
+            int errors = f.Phone.Errors.Count;
+            PhoneFixture.Shows("(3D body: studyapp-skeleton)", f.Phone.Do("back"));
+            Assert.Equal(errors, f.Phone.Errors.Count);
+            f.Phone.Do("sleep");
+            PhoneFixture.Shows("(3D body: studyapp-skeleton)", f.Phone.Do("resume"));
         }
 
         [Fact]
@@ -145,6 +160,7 @@ namespace GalviZa.Tests
             string results = f.Type("(Search)", "mandible");
             Assert.Contains("Search results", results);
             Assert.Contains("tap: The Head", results);
+            PhoneFixture.Shows("tap: Upper Limb", f.Type("(Search)", "upper-limb"));
 
             f.Restart();
             Assert.StartsWith("== HomePage ==", f.Tap("<search>"));
@@ -168,6 +184,8 @@ namespace GalviZa.Tests
             f.SignedIn("bank@example.com");
             f.Premium();
             Assert.StartsWith("== QuickQuizPage ==", f.Tap("Question bank"));
+            // The subjects fill the screen under the nav bar (800 units high).
+            Assert.Equal(800, f.Run(() => f.Page.FindByName<View>("subjectsContainer").HeightRequest + f.Page.FindByName<View>("navBar").Height + f.Page.Padding.Top), 6);
             f.Tap("The Head");
             f.Tap("[  ]");
             f.Do("pick", "Picker How many", "0");
@@ -177,6 +195,8 @@ namespace GalviZa.Tests
             for (int i = 0; i < 3; i++)
             {
                 f.Answer(2);
+                // Each choice's bar is its share of answers, the rest of the bar left empty.
+                Assert.All(f.Run(() => Enumerable.Range(1, 6).Select(n => f.Page.FindByName<View>("quiz").FindByName<Grid>("resultBar" + n + "Grid").ColumnDefinitions.Sum(c => c.Width.Value)).ToList()), total => Assert.Equal(100, total));
                 f.Tap("[ Close ]");
                 f.Tap(i < 2 ? "[ Continue ]" : "[ Finish ]");
             }
@@ -356,6 +376,8 @@ namespace GalviZa.Tests
             for (int i = 1; i <= 5; i++)
             {
                 PhoneFixture.Shows("The heart is a muscular pump", f.Tap("tap: The Heart"));
+                // Under the 50-unit banner the article fills the rest of the 800-unit screen.
+                Assert.Equal(800, f.Run(() => f.Page.FindByName<View>("images").HeightRequest + f.Page.Padding.Top + f.Page.FindByName<View>("navBar").Height + f.Page.FindByName<View>("tabBar").Height + 50), 6);
                 Assert.Empty(f.Popups);
                 Assert.Equal(i == 5 ? new[] { "Loading advert..." } : new string[0], overlays);
                 f.Phone.Do("back");

@@ -273,13 +273,27 @@ namespace GalviZa.Tests
         }
 
         [Fact]
-        public void AccountDelete_RemovesTheAccountAndLogsOut()
+        public void AccountDelete_RemovesTheAccountAndLogsOut_AFailedCallSaysSo()
         {
             string email = Unique("delete");
             f.SignedIn(email);
             f.Tap("<menu>");
             f.Tap("My Account");
             f.Tap("tap: Account Details");
+            string endpoint = Environment.GetEnvironmentVariable("GALVIZA_ENDPOINT");
+            try
+            {
+                Environment.SetEnvironmentVariable("GALVIZA_ENDPOINT", "http://127.0.0.1:1/app-endpoint.php");
+                f.Tap("[ Delete account ]");
+                PhoneFixture.Shows("There was an error deleting your account", f.Tap("[ Delete Account ]"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GALVIZA_ENDPOINT", endpoint);
+            }
+            f.Tap("[ Go back ]");
+            Assert.Empty(f.Popups);
+            Assert.NotNull(f.Account(email));
             PhoneFixture.Shows("Are you sure you want to delete your account?", f.Tap("[ Delete account ]"));
             PhoneFixture.Shows("Your account has been successfully deleted.", f.Tap("[ Delete Account ]"));
             Assert.Null(f.Account(email));

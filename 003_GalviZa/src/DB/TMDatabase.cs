@@ -227,9 +227,9 @@ namespace GalviZa.DB
 
         public async Task<List<ContentItem>> GetMostRecentlyUpdated(int limit)
         {
-            // Only entries with no children are returned, oldest LastUpdated first. The "0," in
+            // Only entries with no children are returned, newest LastUpdated first. The "0," in
             // LIMIT is the offset.
-            return await Database.QueryAsync<ContentItem>("SELECT * FROM [ContentItem] WHERE Children = 0 ORDER BY [LastUpdated] ASC LIMIT 0," + limit.ToString());
+            return await Database.QueryAsync<ContentItem>("SELECT * FROM [ContentItem] WHERE Children = 0 ORDER BY [LastUpdated] DESC LIMIT 0," + limit.ToString());
         }
 
         public async Task<List<ContentItem>> GetRandomContent(int limit)
@@ -241,10 +241,13 @@ namespace GalviZa.DB
 
         public async Task<List<ContentItem>> GetContentsBySearch(string searchText)
         {
-            // Removing single quotes keeps the match text from breaking the 'bm25' literal.
+            // Removing single quotes keeps the match text from breaking the 'bm25' literal. Each
+            // word is matched as a quoted string, so a hyphen, quote or bracket typed in the search
+            // is text to find, not query syntax: "upper-limb" finds "Upper Limb".
             // bm25(10.0, 1.0) gives a Title match ten times the weight of a Content match. Results
             // are ordered by rank, best first, up to 20.
-            return await Database.QueryAsync<ContentItem>("SELECT * FROM [ContentItem] WHERE [ContentItem] MATCH ? AND rank MATCH 'bm25(10.0, 1.0)' ORDER BY rank LIMIT 20", searchText.Replace("'", ""));
+            string match = string.Join(" ", searchText.Replace("'", "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(word => "\"" + word.Replace("\"", "\"\"") + "\""));
+            return await Database.QueryAsync<ContentItem>("SELECT * FROM [ContentItem] WHERE [ContentItem] MATCH ? AND rank MATCH 'bm25(10.0, 1.0)' ORDER BY rank LIMIT 20", match);
         }
 
         public async Task<ContentItem> GetContentAsync(int id)

@@ -317,8 +317,8 @@ namespace GalviZa.Elements
                 }
 
                 // The average comes from every answer the user has stored, not just this quiz.
-                // With 40 answered and 30 correct, 100.0 / 40 * 30 = 75.
-                averagePercent = (int)Math.Round(100.0 / userAnswered * userCorrect);
+                // With 40 answered and 30 correct, 100.0 / 40 * 30 = 75; with none stored it is 0.
+                averagePercent = userAnswered == 0 ? 0 : (int)Math.Round(100.0 / userAnswered * userCorrect);
 
                 this.questionArea.IsVisible = false;
                 this.resultsArea.IsVisible = true;
@@ -518,6 +518,9 @@ namespace GalviZa.Elements
         private async void AnswerSubmitted()
         {
             var tempPage = new Page();
+            // Kept for after the await below: Skip may move on to the next question meanwhile,
+            // and the popup and the stored answer are for this one.
+            QuizItem question = this.quizQuestions[this.currentQuestion];
 
             // Answer and currentAnswer both use the numbers 1 to 6, matching choice1 to choice6.
             bool correct = currentAnswer == this.quizQuestions[this.currentQuestion].Answer;
@@ -531,25 +534,24 @@ namespace GalviZa.Elements
             this.resultCheck1.Source = this.resultCheck2.Source = this.resultCheck3.Source = this.resultCheck4.Source = this.resultCheck5.Source = this.resultCheck6.Source = "xCircleWhite.svg";
             this.resultCheck1.BackgroundColor = this.resultCheck2.BackgroundColor = this.resultCheck3.BackgroundColor = this.resultCheck4.BackgroundColor = this.resultCheck5.BackgroundColor = this.resultCheck6.BackgroundColor = (Color)Application.Current.Resources["dangerColour"];
 
-            int remaining = 75;
             this.resultLabel1.Text = this.quizQuestions[this.currentQuestion].Choice1Percent.ToString() + "% Answered Incorrectly";
             this.resultBar1Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice1Percent, GridUnitType.Star);
-            this.resultBar1Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar1Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice1Percent, GridUnitType.Star);
             this.resultLabel2.Text = this.quizQuestions[this.currentQuestion].Choice2Percent.ToString() + "% Answered Incorrectly";
             this.resultBar2Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice2Percent, GridUnitType.Star);
-            this.resultBar2Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar2Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice2Percent, GridUnitType.Star);
             this.resultLabel3.Text = this.quizQuestions[this.currentQuestion].Choice3Percent.ToString() + "% Answered Incorrectly";
             this.resultBar3Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice3Percent, GridUnitType.Star);
-            this.resultBar3Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar3Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice3Percent, GridUnitType.Star);
             this.resultLabel4.Text = this.quizQuestions[this.currentQuestion].Choice4Percent.ToString() + "% Answered Incorrectly";
             this.resultBar4Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice4Percent, GridUnitType.Star);
-            this.resultBar4Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar4Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice4Percent, GridUnitType.Star);
             this.resultLabel5.Text = this.quizQuestions[this.currentQuestion].Choice5Percent.ToString() + "% Answered Incorrectly";
             this.resultBar5Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice5Percent, GridUnitType.Star);
-            this.resultBar5Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar5Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice5Percent, GridUnitType.Star);
             this.resultLabel6.Text = this.quizQuestions[this.currentQuestion].Choice6Percent.ToString() + "% Answered Incorrectly";
             this.resultBar6Grid.ColumnDefinitions[0].Width = new GridLength(this.quizQuestions[this.currentQuestion].Choice6Percent, GridUnitType.Star);
-            this.resultBar6Grid.ColumnDefinitions[1].Width = new GridLength(100 - remaining, GridUnitType.Star);
+            this.resultBar6Grid.ColumnDefinitions[1].Width = new GridLength(100 - this.quizQuestions[this.currentQuestion].Choice6Percent, GridUnitType.Star);
 
             switch (this.quizQuestions[this.currentQuestion].Answer)
             {
@@ -603,6 +605,17 @@ namespace GalviZa.Elements
                 this.resultLabel6.IsVisible = false;
             }
 
+            // Continue replaces Skip only. On the last question the text stays Finish. Marked
+            // answered before the sound setting is awaited, so a second tap meanwhile is ignored.
+            if (!currentQuestionAnswered)
+            {
+                if (this.skipButton.Text == "Skip")
+                {
+                    this.skipButton.Text = "Continue";
+                }
+                currentQuestionAnswered = true;
+            }
+
             // sound setup
             if (correct)
             {
@@ -624,9 +637,9 @@ namespace GalviZa.Elements
             }
 
             var popupItem = new PopupItem { title = "", content = "", image = "", buttons = new List<Button>() };
-            if (this.quizQuestions[this.currentQuestion].ExplanationImg.Length > 0)
+            if (question.ExplanationImg.Length > 0)
             {
-                popupItem.image = this.quizQuestions[this.currentQuestion].ExplanationImg;
+                popupItem.image = question.ExplanationImg;
             }
 
             // The close button is red by default. Only a correct answer swaps it to the primary
@@ -639,7 +652,7 @@ namespace GalviZa.Elements
                 MessagingCenter.Send(tempPage, "ClosePopups");
             };
 
-            var answerExplanation = this.quizQuestions[this.currentQuestion].Explanation;
+            var answerExplanation = question.Explanation;
             if (correct)
             {
                 // correctAnswers only ever increases here, and the tap guard allows one submission
@@ -654,46 +667,36 @@ namespace GalviZa.Elements
             else
             {
                 string correctAnswer = "";
-                switch (this.quizQuestions[this.currentQuestion].Answer)
+                switch (question.Answer)
                 {
                     case 1:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice1;
+                        correctAnswer = question.Choice1;
                         break;
                     case 2:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice2;
+                        correctAnswer = question.Choice2;
                         break;
                     case 3:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice3;
+                        correctAnswer = question.Choice3;
                         break;
                     case 4:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice4;
+                        correctAnswer = question.Choice4;
                         break;
                     case 5:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice5;
+                        correctAnswer = question.Choice5;
                         break;
                     case 6:
-                        correctAnswer = this.quizQuestions[this.currentQuestion].Choice6;
+                        correctAnswer = question.Choice6;
                         break;
                 }
 
                 popupItem.title = "Incorrect";
-                popupItem.content = "The correct answer is.\r\n" + correctAnswer + (answerExplanation.Length > 0 ? "\r\n\r\n" + answerExplanation : "");
+                popupItem.content = "The correct answer is.\r\n" + correctAnswer + (answerExplanation.Length > 0 ? "\r\n\r\n" + Utilities.ReplaceBRwithNewline(answerExplanation).Trim(Environment.NewLine.ToCharArray()) : "");
                 popupItem.buttons.Add(popupButton);
-            }
-
-            // Continue replaces Skip only. On the last question the text stays Finish.
-            if (!currentQuestionAnswered)
-            {
-                if (this.skipButton.Text == "Skip")
-                {
-                    this.skipButton.Text = "Continue";
-                }
-                currentQuestionAnswered = true;
             }
 
             // The chosen answer and its result are recorded for this question ID. These stored
             // records feed the average on the results screen.
-            Utilities.QuizAnswered(this.quizQuestions[this.currentQuestion].ID, currentAnswer, correct);
+            Utilities.QuizAnswered(question.ID, currentAnswer, correct);
 
             MessagingCenter.Send(tempPage, "LaunchPopup", popupItem);
         }

@@ -288,6 +288,9 @@ namespace GalviZa.Elements
         async void AnswerSubmitted()
         {
             Page tempPage = new Page();
+            // Kept for after the await below: Skip may move on to the next question meanwhile,
+            // and the popup and the stored answer are for this one.
+            QuizItem question = quizQuestions[currentQuestion];
             // Answer is 1-based, the same as the numbers the tap handlers set, from 1 to 6.
             bool correct = (currentAnswer == quizQuestions[currentQuestion].Answer) ? true : false;
             if (correct)
@@ -329,7 +332,7 @@ namespace GalviZa.Elements
                 MessagingCenter.Send(tempPage, "ClosePopups");
                 SetupNextQuestion();
             };
-            string explanation = quizQuestions[currentQuestion].Explanation;
+            string explanation = question.Explanation;
             if (correct)
             {
                 // The correct count goes up only after the answer has been compared and is
@@ -345,25 +348,25 @@ namespace GalviZa.Elements
                 string correctAnswerText = "";
                 // An Answer outside 1 to 6 leaves the correct-answer text empty, and the popup
                 // still opens.
-                switch (quizQuestions[currentQuestion].Answer)
+                switch (question.Answer)
                 {
                     case 1:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice1;
+                        correctAnswerText = question.Choice1;
                         break;
                     case 2:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice2;
+                        correctAnswerText = question.Choice2;
                         break;
                     case 3:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice3;
+                        correctAnswerText = question.Choice3;
                         break;
                     case 4:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice4;
+                        correctAnswerText = question.Choice4;
                         break;
                     case 5:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice5;
+                        correctAnswerText = question.Choice5;
                         break;
                     case 6:
-                        correctAnswerText = quizQuestions[currentQuestion].Choice6;
+                        correctAnswerText = question.Choice6;
                         break;
                     default:
                         break;
@@ -375,7 +378,7 @@ namespace GalviZa.Elements
             }
             // Each answer is recorded with the question ID, the chosen option and whether it was
             // right, before the popup is shown.
-            Utilities.QuizAnswered(quizQuestions[currentQuestion].ID, currentAnswer, correct);
+            Utilities.QuizAnswered(question.ID, currentAnswer, correct);
             MessagingCenter.Send(tempPage, "LaunchPopup", popup);
         }
     }

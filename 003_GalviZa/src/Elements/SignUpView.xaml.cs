@@ -84,6 +84,7 @@ namespace GalviZa.Elements
                 // returns.
                 MessagingCenter.Send<Page>(tempPage, "ShowLoadingOverlay");
                 dataStore.receipt = receipt;
+                string userEmail = dataStore.userEmail;
                 var result = await Utilities.DoServerAction(dataStore);
                 // Cleared before the result is checked, so a second "registerAccount" message
                 // cannot send the same registration again, even if this one failed.
@@ -97,9 +98,8 @@ namespace GalviZa.Elements
                         popupItem.content = "You have been successfully registered and logged in.";
 
                         await SecureStorage.SetAsync("userID", result.userID.ToString());
-                        // Reads the field as it is now, so an edit made after submitting would be
-                        // stored instead of the email that was registered.
-                        await SecureStorage.SetAsync("userEmail", entryEmail.Text.Trim());
+                        // The email that was registered, whatever the field holds now.
+                        await SecureStorage.SetAsync("userEmail", userEmail);
 
                         Utilities.SetupUser(result);
 
@@ -235,7 +235,7 @@ namespace GalviZa.Elements
                                     dataStore = new RegisterInfo
                                     {
                                         action = "registerAccount",
-                                        userEmail = entryEmail.Text.Trim(),
+                                        userEmail = email,
                                         userPass = entryPassword.Text.Trim(),
                                         firstName = names[0],
                                         lastName = (names.Length > 1) ? names[names.Length - 1] : "",
@@ -250,7 +250,7 @@ namespace GalviZa.Elements
                                     // message after this point is ignored.
                                     dataStore = null;
                                     MessagingCenter.Send<Page>(tempPage, "ClosePopups");
-                                    if (result.success)
+                                    if (result != null && result.success)
                                     {
                                         // The purchase flag is reset only after a successful
                                         // registration, so a failed attempt keeps the receipt
@@ -261,7 +261,7 @@ namespace GalviZa.Elements
                                         popupItem.content = "You have been successfully registered and logged in.";
 
                                         await SecureStorage.SetAsync("userID", result.userID.ToString());
-                                        await SecureStorage.SetAsync("userEmail", entryEmail.Text.Trim());
+                                        await SecureStorage.SetAsync("userEmail", email);
                                         
                                         Utilities.SetupUser(result);
                                         MessagingCenter.Send<Page>(tempPage, "UserLoggedIn");
@@ -270,7 +270,13 @@ namespace GalviZa.Elements
                                         closeBtn.BackgroundColor = (Color)Application.Current.Resources["primaryButtonColour"];
                                         closeBtn.Clicked += (s2, e2) =>
                                         {
-                                            Navigation.PopAsync();
+                                            if (isInModal)
+                                            {
+                                                Preferences.Set("first_time_loaded_2", "yes");
+                                                Navigation.PopModalAsync();
+                                            }
+                                            else
+                                                Navigation.PopAsync();
                                         };
                                         popupItem.buttons.Add(closeBtn);
                                         MessagingCenter.Send<Page, PopupItem>(tempPage, "LaunchPopup", popupItem);
@@ -279,7 +285,7 @@ namespace GalviZa.Elements
                                     else
                                     {
                                         popupItem.title = "Oops...";
-                                        popupItem.content = result.message;
+                                        popupItem.content = result != null ? result.message : "There was an error sending your form submission, are you online?";
                                         popupItem.buttons.Add(closeBtn);
                                         MessagingCenter.Send<Page, PopupItem>(tempPage, "LaunchPopup", popupItem);
                                     }

@@ -41,10 +41,12 @@ namespace GalviZa.Helpers
         protected override void Dispose(bool disposing)
         {
             // Set before cancelling so callers see the timer as disposed even while the loop
-            // finishes its current wait.
+            // finishes its current wait. Only the first dispose cancels: the source is disposed
+            // after it, and Cancel would then throw.
+            bool wasDisposed = IsDisposed;
             IsDisposed = true;
 
-            if (disposing)
+            if (disposing && !wasDisposed)
             {
                 Cancel();
             }

@@ -18,6 +18,8 @@ namespace GalviZa.Pages
             welcomeTxt.Text = "Get in touch with the QuaraDex team";
             NavigationPage.SetHasNavigationBar(this, false);
             SetHeights();
+            // Again once the nav bar is laid out and has its height.
+            navBar.SizeChanged += (s, e) => SetHeights();
             SetupInteractions();
         }
 

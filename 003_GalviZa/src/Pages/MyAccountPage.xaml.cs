@@ -63,6 +63,8 @@ namespace GalviZa.Pages
             SetupArticlesAndQuizzes();
             SetupAccountDetails();
             SetHeights();
+            // Again once the nav bar is laid out and has its height.
+            navBar.SizeChanged += (s, e) => SetHeights();
             SetLinks();
             SetupInteractions();
 
@@ -390,7 +392,7 @@ namespace GalviZa.Pages
                             {
                                 if (thisArticleAverages[0].correct == 0)
                                 {
-                                    averagePercentage = 100;
+                                    averagePercentage = 0;
                                 }
                                 else
                                 {
@@ -472,9 +474,9 @@ namespace GalviZa.Pages
                         };
 
                         // Answered share of all questions in the topic. 5 of 20 gives 25. With no
-                        // questions the result is NaN, which is not < 100, so the bar takes the
-                        // single full column.
+                        // questions the result is NaN, which is shown as 0 with an empty bar.
                         double comparePercentage = Math.Ceiling((((double)100 / (double)answeredTotals[0]) * (double)answeredTotals[1]));
+                        if (Double.IsNaN(comparePercentage)) comparePercentage = 0;
 
                         compareBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
 
@@ -574,11 +576,19 @@ namespace GalviZa.Pages
                             HorizontalOptions = LayoutOptions.Fill
                         };
 
-                        // With no answered quizzes the value is NaN, as in the branch above. This
-                        // branch has no NaN check before the label text is built.
+                        // With no answered quizzes the value is NaN, which the check below turns into
+                        // "N/A", as in the branch above.
                         double percentage = Math.Ceiling((((double)100 / (double)answeredTotals[1]) * (double)answeredTotals[2]));
 
                         activityBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
+
+                        string percentString = percentage.ToString() + "% ";
+
+                        if (Double.IsNaN(percentage))
+                        {
+                            percentage = 0;
+                            percentString = "N/A ";
+                        }
 
                         if (percentage < 100)
                         {
@@ -612,7 +622,7 @@ namespace GalviZa.Pages
                             {
                                 if (thisArticleAverages[0].correct == 0)
                                 {
-                                    averagePercentage = 100;
+                                    averagePercentage = 0;
                                 }
                                 else
                                 {
@@ -654,7 +664,7 @@ namespace GalviZa.Pages
                         Label title = new Label { Text = item.Title, VerticalOptions = LayoutOptions.Center, FontFamily = "Roboto-Medium", FontSize = 16, TextColor = (Color)Application.Current.Resources["LightFontColour"] };
 
                         FormattedString results = new FormattedString();
-                        results.Spans.Add(new Span { Text = percentage.ToString() + "% ", ForegroundColor = (Color)Application.Current.Resources["primaryColour"] });
+                        results.Spans.Add(new Span { Text = percentString, ForegroundColor = (Color)Application.Current.Resources["primaryColour"] });
                         results.Spans.Add(new Span { Text = "(" + averagePercentage.ToString() + "%)", ForegroundColor = (Color)Application.Current.Resources["LightFontColour"] });
 
                         Label percent = new Label { FormattedText = results, VerticalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.End, FontFamily = "Roboto-Medium", FontSize = 16 };
@@ -688,6 +698,7 @@ namespace GalviZa.Pages
                         };
 
                         double comparePercentage = Math.Ceiling((((double)100 / (double)answeredTotals[0]) * (double)answeredTotals[1]));
+                        if (Double.IsNaN(comparePercentage)) comparePercentage = 0;
 
                         compareBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
 
@@ -1106,7 +1117,7 @@ namespace GalviZa.Pages
 
                     ServerResponse response = await Utilities.DoServerAction(new { serverAction = "deleteAccount", userID = userID, userEmail = userEmail, appVersion = AppInfo.VersionString, appDeviceType = Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS ? "iOS" : "Android" });
 
-                    // On a null response no further popup is launched from here.
+                    // A null response gets the error popup, whose button closes the overlay too.
                     if (response != null)
                     {
                         PopupItem responsePopup = new PopupItem
@@ -1158,6 +1169,10 @@ namespace GalviZa.Pages
 
                             MessagingCenter.Send<Page, PopupItem>(this, "LaunchPopup", responsePopup);
                         }
+                    }
+                    else
+                    {
+                        MessagingCenter.Send<Page, string>(this, "LaunchErrorPopup", "There was an error deleting your account, are you online?");
                     }
                 };
 

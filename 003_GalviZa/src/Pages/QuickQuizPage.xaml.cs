@@ -42,6 +42,8 @@ namespace GalviZa.Pages
             CheckIfSubscribed();
 
             SetHeights();
+            // Again once the nav bar is laid out and has its height.
+            navBar.SizeChanged += (s, e) => SetHeights();
         }
         private async void CheckIfSubscribed()
         {
@@ -417,7 +419,7 @@ namespace GalviZa.Pages
             var screenHeightDp = mainDisplayInfo.Height / mainDisplayInfo.Density;
 
             // navBar.Height may still be -1 before layout. The scroll height is recomputed
-            // whenever SafeAreaInsets changes.
+            // once the nav bar is laid out and whenever SafeAreaInsets changes.
             subjectsContainer.HeightRequest = screenHeightDp - navBar.Height - Padding.Top;
 
             // Other listeners receive the raw safe insets, without the content padding added

@@ -39,6 +39,8 @@ namespace GalviZa.Pages
 
             SetInteractions();
             SetHeights();
+            // Again once the nav bar is laid out and has its height.
+            navBar.SizeChanged += (s, e) => SetHeights();
             CheckIfSubscribed(parent);
 
             MessagingCenter.Subscribe<object>(this, "HideAdLoadingScreen", (sender) =>
@@ -396,7 +398,7 @@ namespace GalviZa.Pages
                 if (App.ignorePosts.Contains(_contents[i].ID))
                 {
                     _contents.RemoveAt(i);
-                    break;
+                    i--;
                 }
             }
 
@@ -499,8 +501,8 @@ namespace GalviZa.Pages
             {
                 App.firstSubject = await App.Database.GetContentAsync(5413);
                 // The guide points just below the first tile, halfway across the second column:
-                // first tile's left edge + tile width + minSpace + half a tile width.
-                MessagingCenter.Send<Page, GalviZa.Elements.GuidePopup>(this, "LaunchGuide", new GalviZa.Elements.GuidePopup("Choose Your Topic", "Browse through regions of the human anatomy and select a subject you wish to study. Tap ‘The Head’ to continue.", Utilities.GetPosition(subjectsGrid.Children[0], "top") + subjectsGrid.Children[0].Height, Utilities.GetPosition(subjectsGrid.Children[0], "left") + subjectsGrid.Children[0].Width + minSpace + subjectsGrid.Children[0].Width / 2.0, "bottom", "Next", 4, 1));
+                // first tile's left edge + tile width + column spacing + half a tile width.
+                MessagingCenter.Send<Page, GalviZa.Elements.GuidePopup>(this, "LaunchGuide", new GalviZa.Elements.GuidePopup("Choose Your Topic", "Browse through regions of the human anatomy and select a subject you wish to study. Tap ‘The Head’ to continue.", Utilities.GetPosition(subjectsGrid.Children[0], "top") + subjectsGrid.Children[0].Height, Utilities.GetPosition(subjectsGrid.Children[0], "left") + subjectsGrid.Children[0].Width + subjectsGrid.ColumnSpacing + subjectsGrid.Children[0].Width / 2.0, "bottom", "Next", 4, 1));
             }
         }
 
@@ -557,6 +559,11 @@ namespace GalviZa.Pages
 
             double calcSpaceBetween = (screenWidth - (numOfCells * columnWidth)) / (numOfCells - 1);
             subjectsGrid.ColumnSpacing = calcSpaceBetween;
+
+            // Drawn again on each width change, so the placeholders of the last width go first.
+            subjectsGrid.Children.Clear();
+            subjectsGrid.RowDefinitions.Clear();
+            subjectsGrid.ColumnDefinitions.Clear();
 
             // Create the column definitions
             for (int i = 0; i < numOfCells; i++)

@@ -54,9 +54,9 @@ namespace GalviZa.Pages
                 // visible transition.
                 await Navigation.PushAsync(new HomePage(), false);
 
-                // Removes the page that was on top before HomePage was pushed; this depends on
-                // HomePage not yet being counted, or it would remove HomePage itself.
-                Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count-1]);
+                // Removes the page that was on top before HomePage was pushed, the one under
+                // HomePage now that the push has completed.
+                Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count-2]);
             });
 
             MessagingCenter.Subscribe<View>(signInView, "showSignIn", (sender) =>
@@ -93,7 +93,7 @@ namespace GalviZa.Pages
                     await Navigation.PopModalAsync();
                     await Navigation.PushAsync(new HomePage(), false);
 
-                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 1]);
+                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
 
                 }
                 else

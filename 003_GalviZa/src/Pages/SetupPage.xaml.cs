@@ -119,7 +119,10 @@ namespace GalviZa.Pages
             skipButton.Clicked += async (s, e) =>
                 {
                     // Skipping always goes to subscriptions, even for a signed-in user, unlike the
-                    // last-slide path.
+                    // last-slide path. As there, IsEnabled is cleared so a second tap during
+                    // navigation does nothing.
+                    if (!IsEnabled) return;
+                    IsEnabled = false;
                     await Navigation.PushAsync(new SelectSubscriptionPage(false));
 
                     Navigation.RemovePage(this);

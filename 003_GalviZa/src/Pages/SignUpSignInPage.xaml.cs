@@ -52,6 +52,8 @@ namespace GalviZa.Pages
             }
 
             SetHeights();
+            // Again once the nav bar is laid out and has its height.
+            navBar.SizeChanged += (s, e) => SetHeights();
             SetupInteractions();
 
             // subscribe to sign up events
@@ -73,7 +75,7 @@ namespace GalviZa.Pages
             double height = mainDisplayInfo.Height / mainDisplayInfo.Density;
 		
             // navBar.Height is -1 before layout, which adds one unit to the height on the first
-            // pass until insets trigger a recalculation.
+            // pass until the nav bar's size or the insets trigger a recalculation.
             forgottenView.HeightRequest = signUpView.HeightRequest = signInView.HeightRequest = height - this.Padding.Top - navBar.Height - safeInset.Bottom;
 
             MessagingCenter.Send<Page, Thickness>(this, "UpdateMenuDimensions", safeInset);
@@ -100,10 +102,11 @@ namespace GalviZa.Pages
         {
             base.OnAppearing();
 
-            // A signed-in user is sent back, but the handlers below are still subscribed.
+            // A signed-in user is sent back, before the handlers below are subscribed.
             if (await IsLoggedIn())
             {
                 await Navigation.PopAsync();
+                return;
             }
 
             MessagingCenter.Subscribe<View>(signInView, "showSignIn", (sender) =>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -59,6 +60,9 @@ namespace GalviZa.Pages
                 tabBar.IsVisible = false;
                 contentPlaceholder.IsVisible = false;
                 body3dPlaceholder.IsVisible = true;
+                // The body is this page's only tab, so it counts as the selected one: coming back
+                // to the foreground loads the model again.
+                bodyTab.BackgroundColor = (Color)Application.Current.Resources["primaryColour"];
                 Utilities.LogEvent("view_body_" + Utilities.CleanString(_contentItem.Title.Replace(' ', '_')));
             }
             else
@@ -68,9 +72,10 @@ namespace GalviZa.Pages
             }
             Color c = (Color)Application.Current.Resources["primaryColour"];
             // The theme colour components are from 0 to 1, so they are scaled to CSS rgb values
-            // from 0 to 255. For example, 0.5 gives 127.5, and the browser rounds it.
-            _css += "a{text-decoration: none; color: " + string.Format("rgb({0},{1},{2})", c.R * 255, c.G * 255, c.B * 255) + ";}" +
-                    ".text-primary{color: " + string.Format("rgb({0},{1},{2})", c.R * 255, c.G * 255, c.B * 255) + ";}";
+            // from 0 to 255. For example, 0.5 gives 127.5, and the browser rounds it. The invariant
+            // culture keeps the decimal point a point whatever the device's language.
+            _css += "a{text-decoration: none; color: " + string.Format(CultureInfo.InvariantCulture, "rgb({0},{1},{2})", c.R * 255, c.G * 255, c.B * 255) + ";}" +
+                    ".text-primary{color: " + string.Format(CultureInfo.InvariantCulture, "rgb({0},{1},{2})", c.R * 255, c.G * 255, c.B * 255) + ";}";
             SetHeights();
             contentPlaceholder.BindingContext = new LoaderSwitcher<bool>(true);
             body3dPlaceholder.BindingContext = new LoaderSwitcher<bool>(true);
@@ -367,7 +372,7 @@ namespace GalviZa.Pages
             // This is called directly so the fixed column widths apply to the reduced tab bar
             // before any rotation.
             PageRotated();
-            SetupFavourite();
+            await SetupFavourite();
             SetupInteractions();
             Xamarin.Forms.Application.Current.RequestedThemeChanged += (s, a) =>
             {
@@ -421,7 +426,7 @@ namespace GalviZa.Pages
             return true;
         }
 
-        async void SetupFavourite()
+        async Task SetupFavourite()
         {
             List<int> favourites = await Utilities.GetFavourites();
             string darkMode = "";
@@ -461,13 +466,12 @@ namespace GalviZa.Pages
             int adHeight = 0;
             if (App.GetShowNativeBanner())
             {
-                // The ad height is multiplied by density even though other values are in units.
-                // For example, a 50-unit banner at density 3 takes 150 off the content height.
-                adHeight = nativeAdBanner != null ? (int)(nativeAdBanner.HeightRequest * (double)DeviceDisplay.MainDisplayInfo.Density) : 0;
+                // The ad height is in units too: a 50-unit banner takes 50 off the content height.
+                adHeight = nativeAdBanner != null ? (int)nativeAdBanner.HeightRequest : 0;
             }
             else
             {
-                adHeight = adBanner != null ? (int)(adBanner.HeightRequest * (double)DeviceDisplay.MainDisplayInfo.Density) : 0;
+                adHeight = adBanner != null ? (int)adBanner.HeightRequest : 0;
             }
             double tabHeight = 75;
             // The tab bar grows by the bottom inset, and each tab's bottom padding matches it, so
@@ -667,13 +671,13 @@ namespace GalviZa.Pages
                 for (int i = 0; i < contents.Count; i++)
                 {
                     // This re-measures every row after a rotation, because the text reflows to the
-                    // new width. The loop stops entirely at the first row that reports zero, so
-                    // any later rows keep their old heights.
+                    // new width. A row that reports zero keeps its old height, and the rows after
+                    // it are still measured.
                     var height = await contents[i].InjectJavascriptAsync("getHeight();");
                     int heightX;
                     if (height.Length > 0 && int.TryParse(height, out heightX))
                     {
-                        if (heightX == 0) return;
+                        if (heightX == 0) continue;
                         contents[i].HeightRequest = heightX;
                     }
                 }
@@ -796,8 +800,12 @@ namespace GalviZa.Pages
                     body3d.HeightRequest = webViewContainer.HeightRequest - ((DeviceInfo.Platform == DevicePlatform.Android) ? (navBar.Height + 50) : (iOSMargin.Bottom + navBar.Height));
                     body3d.WidthRequest = webViewContainer.Width;
                     // On the body page, SetupPage still runs to load images, quizzes and
-                    // favourites.
-                    SetupPage();
+                    // favourites, once: OnDisappearing drops the 3D view, but what SetupPage built
+                    // stays.
+                    if (contentImages == null)
+                    {
+                        SetupPage();
+                    }
                     bool isSubscriber = await Utilities.IsSubscriber();
                     if (isSubscriber)
                     {
@@ -1142,8 +1150,9 @@ namespace GalviZa.Pages
                 {
                     adBanner3 = null;
                 }
-                // The view is added without checking whether it is already a child. Calling this
-                // again, for example after a login message, adds the same instance again.
+                // The view is added without checking whether it is already a child: Forms ignores
+                // adding a child it already holds, so calling this again, for example after a login
+                // message, leaves it in the container once.
                 webViewContainer.Children.Add(subscribedContent);
             }
         }

@@ -63,12 +63,16 @@ namespace GalviZa.Droid.CustomRenderers
 
                 /// <summary>
                 /// Every URL is handed to ACTION_VIEW and true is returned, so nothing ever loads
-                /// inside this view.
+                /// inside this view. A URL that no installed app handles is dropped.
                 /// </summary>
                 public override bool ShouldOverrideUrlLoading(Android.Webkit.WebView view, string url)
                 {
                     var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
-                    _context.StartActivity(intent);
+                    try
+                    {
+                        _context.StartActivity(intent);
+                    }
+                    catch (ActivityNotFoundException) { }
                     return true;
                 }
             }
@@ -140,9 +144,9 @@ namespace GalviZa.Droid.CustomRenderers
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            // Element may already be null here, once it has been detached.
+            if (disposing && Element != null)
             {
-                // Element may already be null here.
                 Element.PropertyChanged -= OnElementPropertyChanged;
             }
 

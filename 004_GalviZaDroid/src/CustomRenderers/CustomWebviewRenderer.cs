@@ -13,8 +13,8 @@ namespace GalviZa.Droid.CustomRenderers
         }
 
         /// <summary>
-        /// Every plain WebView loads script.js from the app data directory, ignoring the element's
-        /// own Source.
+        /// Every plain WebView loads script.js from the app data directory, as a file:// address,
+        /// ignoring the element's own Source.
         /// </summary>
         protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
         {
@@ -23,7 +23,7 @@ namespace GalviZa.Droid.CustomRenderers
             {
                 var uri = Android.Net.Uri.Parse(FileSystem.AppDataDirectory);
                 string path = uri.ToString();
-                this.Control.LoadUrl(path+"/script.js");
+                this.Control.LoadUrl("file://" + path + "/script.js");
                   
             }
         }
