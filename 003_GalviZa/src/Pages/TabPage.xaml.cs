@@ -415,11 +415,11 @@ namespace GalviZa.Pages
             }
             // The icons are only swapped when they already have a source, so this does nothing
             // before SetupFavourite has built them.
-            if (favIconOff.Source != null)
+            if (favIconOff?.Source != null)
             {
                 favIconOff.Source = SvgImageSource.FromFile("favouriteinactive" + darkMode + ".svg");
             }
-            if (favIconOn.Source != null)
+            if (favIconOn?.Source != null)
             {
                 favIconOn.Source = SvgImageSource.FromFile("favactive.svg");
             }
