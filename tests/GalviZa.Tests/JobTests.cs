@@ -135,7 +135,18 @@ namespace GalviZa.Tests
             PhoneFixture.Shows("(3D body: studyapp-skeleton)", f.Phone.Do("back"));
             Assert.Equal(errors, f.Phone.Errors.Count);
             f.Phone.Do("sleep");
-            PhoneFixture.Shows("(3D body: studyapp-skeleton)", f.Phone.Do("resume"));
+            // The resume asks the server about the user again, and this user is premium only on
+            // the phone: that call fails here, so it changes nothing.
+            string endpoint = System.Environment.GetEnvironmentVariable("GALVIZA_ENDPOINT");
+            try
+            {
+                System.Environment.SetEnvironmentVariable("GALVIZA_ENDPOINT", "http://127.0.0.1:1/app-endpoint.php");
+                PhoneFixture.Shows("(3D body: studyapp-skeleton)", f.Phone.Do("resume"));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("GALVIZA_ENDPOINT", endpoint);
+            }
         }
 
         [Fact]
