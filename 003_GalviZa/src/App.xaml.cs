@@ -31,7 +31,7 @@ namespace GalviZa
         static int contentVersion = 40;
 
         public static bool simpleApp = false;
-        public static bool seperateQuizzes = true;
+        public static bool separateQuizzes = true;
         public static List<int> ignorePosts = new List<int>() { 16035 };
         public static string appDomain = "studyapp.example";
         public static bool has3Dbody = true;
@@ -523,8 +523,8 @@ namespace GalviZa
             {
                 await Database.ClearQuizzes();
                 await Database.ClearContent();
-                await Database.ClearQuizBuiderCats();
-                await Database.ClearQuizBuiderQuizzes();
+                await Database.ClearQuizBuilderCats();
+                await Database.ClearQuizBuilderQuizzes();
                 var assembly = sender.GetType().GetTypeInfo().Assembly;
                 // A throwaway Page serves as sender, so subscribers to Page-typed "Progress"
                 // messages receive these updates.

@@ -145,7 +145,7 @@ namespace GalviZa.DB
             }
             return await Database.InsertOrReplaceAsync(item);
         }
-        public async Task<int> ClearQuizBuiderCats()
+        public async Task<int> ClearQuizBuilderCats()
         {
             return await Database.DeleteAllAsync<QuizBuilderCat>();
         }
@@ -194,7 +194,7 @@ namespace GalviZa.DB
             return await Database.InsertOrReplaceAsync(item);
         }
 
-        public async Task<int> ClearQuizBuiderQuizzes()
+        public async Task<int> ClearQuizBuilderQuizzes()
         {
             return await Database.DeleteAllAsync<QuizBuilderItem>();
         }

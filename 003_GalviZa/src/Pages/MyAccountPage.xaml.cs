@@ -285,7 +285,7 @@ namespace GalviZa.Pages
 
             // Two sources for topics: quiz-builder categories, each counted by its own questions,
             // or top-level content items, counted recursively through child articles.
-            if (App.seperateQuizzes)
+            if (App.separateQuizzes)
             {
                 foreach (QuizBuilderCat item in await App.Database.GetQuizBuilderCatItems())
                 {

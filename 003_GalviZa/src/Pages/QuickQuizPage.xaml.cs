@@ -115,7 +115,7 @@ namespace GalviZa.Pages
             };
             allFrame.GestureRecognizers.Add(allRecognizer);
             subjectsGrid.Children.Add(allFrame, 0, 0);
-            if (App.seperateQuizzes)
+            if (App.separateQuizzes)
             {
                 var quizCats = await App.Database.GetQuizBuilderCatItems();
                 foreach (QuizBuilderCat article in quizCats)

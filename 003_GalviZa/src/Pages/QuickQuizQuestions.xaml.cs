@@ -31,7 +31,7 @@ namespace GalviZa.Pages
             // The subjects are question bank categories, or top-level articles when quizzes are
             // not kept separate, as QuickQuizPage lists them.
             List<int> ids = new List<int>();
-            if (App.seperateQuizzes)
+            if (App.separateQuizzes)
             {
                 foreach (QuizItem item in await App.Database.GetQuizByCat(subjects))
                 {
