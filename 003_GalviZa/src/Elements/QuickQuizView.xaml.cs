@@ -176,7 +176,7 @@ namespace GalviZa.Elements
                 DisplayInfo displayInfo = DeviceDisplay.MainDisplayInfo;
                 double displayWidth = displayInfo.Width / displayInfo.Density;
 
-                int menuSize = 50;
+                int menuSize;
                 if (isQuickQuiz)
                 {
                     menuSize = 50;
@@ -194,19 +194,19 @@ namespace GalviZa.Elements
                 // below starts from the same size for every question.
                 this.ResetQuestion();
 
-                var currentQuestion = this.quizQuestions[this.currentQuestion];
+                var question = this.quizQuestions[this.currentQuestion];
 
-                var baseURL = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                var docsDir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
                 // Image, Choice3 to Choice6, Explanation and ExplanationImg are read with .Length,
                 // so these fields must be empty strings rather than null when unused.
-                if (currentQuestion.Image.Length > 0)
+                if (question.Image.Length > 0)
                 {
                     this.questionImgContainer.IsVisible = true;
                     this.questionImg.Margin = new Thickness(10);
                     // Question images are loaded from the downloaded uploads folder under the
                     // documents directory.
-                    this.questionImg.Source = baseURL + "/wp-content/uploads/" + currentQuestion.Image;
+                    this.questionImg.Source = docsDir + "/wp-content/uploads/" + question.Image;
 
                     // The text gets less height when an image shares the space with it.
                     questionText.MaxHeight = 75;
@@ -223,45 +223,45 @@ namespace GalviZa.Elements
                     this.SetupLayout();
                 }
 
-                this.questionText.Text = Utilities.ReplaceBRwithNewline(currentQuestion.Question).Trim(Environment.NewLine.ToCharArray());
+                this.questionText.Text = Utilities.ReplaceBRwithNewline(question.Question).Trim(Environment.NewLine.ToCharArray());
 
                 // AutoSize is switched on while the text is assigned so that each label picks its
                 // own fitting size. The smallest of those sizes is then applied to all six labels
                 // with AutoSize off, so every choice shares one font size.
                 this.choice1.AutoSize = this.choice2.AutoSize = this.choice3.AutoSize = this.choice4.AutoSize = this.choice5.AutoSize = this.choice6.AutoSize = true;
-                this.choice1.Text = currentQuestion.Choice1;
-                this.choice2.Text = currentQuestion.Choice2;
-                if (currentQuestion.Choice3.Length > 0)
+                this.choice1.Text = question.Choice1;
+                this.choice2.Text = question.Choice2;
+                if (question.Choice3.Length > 0)
                 {
                     this.option3.IsVisible = true;
-                    this.choice3.Text = currentQuestion.Choice3;
+                    this.choice3.Text = question.Choice3;
                 }
                 else
                 {
                     this.option3.IsVisible = false;
                 }
-                if (currentQuestion.Choice4.Length > 0)
+                if (question.Choice4.Length > 0)
                 {
                     this.option4.IsVisible = true;
-                    this.choice4.Text = currentQuestion.Choice4;
+                    this.choice4.Text = question.Choice4;
                 }
                 else
                 {
                     this.option4.IsVisible = false;
                 }
-                if (currentQuestion.Choice5.Length > 0)
+                if (question.Choice5.Length > 0)
                 {
                     this.option5.IsVisible = true;
-                    this.choice5.Text = currentQuestion.Choice5;
+                    this.choice5.Text = question.Choice5;
                 }
                 else
                 {
                     this.option5.IsVisible = false;
                 }
-                if (currentQuestion.Choice6.Length > 0)
+                if (question.Choice6.Length > 0)
                 {
                     this.option6.IsVisible = true;
-                    this.choice6.Text = currentQuestion.Choice6;
+                    this.choice6.Text = question.Choice6;
                 }
                 else
                 {
@@ -385,7 +385,7 @@ namespace GalviZa.Elements
         }
 
         /// <summary>
-        /// The first recognizer does nothing, as the original comment notes. It only absorbs taps
+        /// The first recognizer does nothing, as the comment inside notes. It only absorbs taps
         /// on the option rows. Each option then gets its own recognizer that submits its 1-based
         /// choice number.
         /// </summary>
@@ -630,8 +630,8 @@ namespace GalviZa.Elements
 
             // Sound plays unless muteQuiz holds a value other than "0". A missing key counts as
             // not muted.
-            string soundsValue = await SecureStorage.GetAsync("muteQuiz");
-            if (soundsValue == null || soundsValue == "0")
+            string muteQuiz = await SecureStorage.GetAsync("muteQuiz");
+            if (muteQuiz == null || muteQuiz == "0")
             {
                 answerSound.Play();
             }

@@ -42,11 +42,11 @@ namespace GalviZa.Pages
 
             MessagingCenter.Subscribe<Page, Thickness>(this, "UpdateMenuDimensions", async (sender, iOSMargin) =>
             {
-                var _minTopMargin = 35;
-                var _addtionalMargin = 10;
+                var minTopMargin = 35;
+                var additionalMargin = 10;
                 // When the platform reports no top inset (Top == 0) the menu keeps a 35-unit top
                 // margin; otherwise it sits 10 units below the inset, e.g. a 44 inset gives 54.
-                Padding = new Thickness(0, iOSMargin.Top == 0 ? _minTopMargin : iOSMargin.Top + _addtionalMargin, 0, 0);
+                Padding = new Thickness(0, iOSMargin.Top == 0 ? minTopMargin : iOSMargin.Top + additionalMargin, 0, 0);
                 var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
                 // MainDisplayInfo.Height is in pixels, so dividing by Density gives
                 // device-independent units; e.g. 2436 px at density 3 is 812, and with a 54 top

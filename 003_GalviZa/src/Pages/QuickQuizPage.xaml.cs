@@ -96,15 +96,15 @@ namespace GalviZa.Pages
                     // Every child of subjectsGrid is a Frame whose ClassId holds an integer: -1
                     // for the "All Categories" frame, otherwise the category ID. A child of any
                     // other type or ClassId would make this cast or parse throw.
-                    int itemInt = int.Parse(((Frame)item).ClassId);
+                    int categoryId = int.Parse(((Frame)item).ClassId);
                     // Tapping "All" puts every category ID into selectedItems but greys every
                     // category frame. Only the "All" frame is highlighted.
-                    if (itemInt != -1)
+                    if (categoryId != -1)
                     {
                         // The Contains check keeps selectedItems free of duplicates when "All" is
                         // tapped more than once.
-                        if (!selectedItems.Contains(itemInt))
-                            selectedItems.Add(itemInt);
+                        if (!selectedItems.Contains(categoryId))
+                            selectedItems.Add(categoryId);
 
                         ((Frame)item).BorderColor = Color.FromHex("#CCC");
                         ((Label)((Grid)((Frame)item).Content).Children[1]).TextColor = (Color)Application.Current.Resources["LightFontColour"];
@@ -125,11 +125,11 @@ namespace GalviZa.Pages
                     // doesn't.
                     if (!App.ignorePosts.Contains(article.ID))
                     {
-                        List<int> fol = new List<int>() { article.ID };
+                        List<int> categoryIds = new List<int>() { article.ID };
                         // Each count is a separate database query per category, run one after
                         // another.
-                        var noOf = await App.Database.GetQuizByCat(fol);
-                        int count = noOf.Count;
+                        var categoryQuizzes = await App.Database.GetQuizByCat(categoryIds);
+                        int count = categoryQuizzes.Count;
                         // In two-column mode a new 52-unit row is added only when the first column
                         // is filled, so two items share a row. In one-column mode every item gets
                         // its own row.
@@ -194,7 +194,7 @@ namespace GalviZa.Pages
                         TapGestureRecognizer itemRecognizer = new TapGestureRecognizer();
                         itemRecognizer.Tapped += (s, e) =>
                         {
-                            int itemInt = int.Parse(((Frame)s).ClassId);
+                            int categoryId = int.Parse(((Frame)s).ClassId);
                             // The "All" frame's border colour serves as the flag for "all
                             // selected". The first tap on a single category after "All" clears the
                             // full list, so only that category ends up selected.
@@ -206,15 +206,15 @@ namespace GalviZa.Pages
                             }
                             // A tap toggles the item: it is added and highlighted if absent,
                             // otherwise removed and greyed.
-                            if (!selectedItems.Contains(itemInt))
+                            if (!selectedItems.Contains(categoryId))
                             {
-                                selectedItems.Add(itemInt);
+                                selectedItems.Add(categoryId);
                                 ((Frame)s).BorderColor = (Color)Application.Current.Resources["primaryColour"];
                                 ((Label)((Grid)((Frame)s).Content).Children[1]).TextColor = (Color)Application.Current.Resources["primaryColour"];
                             }
                             else
                             {
-                                selectedItems.Remove(itemInt);
+                                selectedItems.Remove(categoryId);
                                 ((Frame)s).BorderColor = Color.FromHex("#CCC");
                                 ((Label)((Grid)((Frame)s).Content).Children[1]).TextColor = (Color)Application.Current.Resources["LightFontColour"];
                             }
@@ -304,7 +304,7 @@ namespace GalviZa.Pages
                         TapGestureRecognizer itemRecognizer = new TapGestureRecognizer();
                         itemRecognizer.Tapped += (s, e) =>
                         {
-                            int itemInt = int.Parse(((Frame)s).ClassId);
+                            int categoryId = int.Parse(((Frame)s).ClassId);
                             // Same "All"-to-single switch as in the separate-quizzes branch; both
                             // handlers must stay in step.
                             if (allFrame.BorderColor == (Color)Application.Current.Resources["primaryColour"])
@@ -313,15 +313,15 @@ namespace GalviZa.Pages
                                 allFrame.BorderColor = Color.FromHex("#CCC");
                                 ((Label)allFrame.Content).TextColor = (Color)Application.Current.Resources["LightFontColour"];
                             }
-                            if (!selectedItems.Contains(itemInt))
+                            if (!selectedItems.Contains(categoryId))
                             {
-                                selectedItems.Add(itemInt);
+                                selectedItems.Add(categoryId);
                                 ((Frame)s).BorderColor = (Color)Application.Current.Resources["primaryColour"];
                                 ((Label)((Grid)((Frame)s).Content).Children[1]).TextColor = (Color)Application.Current.Resources["primaryColour"];
                             }
                             else
                             {
-                                selectedItems.Remove(itemInt);
+                                selectedItems.Remove(categoryId);
                                 ((Frame)s).BorderColor = Color.FromHex("#CCC");
                                 ((Label)((Grid)((Frame)s).Content).Children[1]).TextColor = (Color)Application.Current.Resources["LightFontColour"];
                             }
@@ -375,8 +375,8 @@ namespace GalviZa.Pages
 
                 foreach (ContentItem childContentItem in childContent)
                 {
-                    int qizCount = await CountQuizzes(childContentItem);
-                    quizCount = quizCount + qizCount;
+                    int childQuizCount = await CountQuizzes(childContentItem);
+                    quizCount = quizCount + childQuizCount;
                 }
             }
             return quizCount;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GalviZa.Elements;
 using GalviZa.Helpers;
 using GalviZa.Objects;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
@@ -40,11 +39,11 @@ namespace GalviZa.Pages
         /// </summary>
         private void SetupInteractions()
         {
-            var gesseSelect = new TapGestureRecognizer();
-            gesseSelect.Tapped += (s, e) => {
+            var questionsTap = new TapGestureRecognizer();
+            questionsTap.Tapped += (s, e) => {
                 questionCountPicker.Focus();
             };
-            questions.GestureRecognizers.Add(gesseSelect);
+            questions.GestureRecognizers.Add(questionsTap);
             questionCountPicker.SelectedIndexChanged += async (s, e) =>
             {
                 // SelectedIndex is -1 when nothing is chosen, and Items would throw on that index.
@@ -119,11 +118,11 @@ namespace GalviZa.Pages
                 }
             };
 
-            var gesseSelectDifficulty = new TapGestureRecognizer();
-            gesseSelectDifficulty.Tapped += (s, e) => {
+            var difficultyTap = new TapGestureRecognizer();
+            difficultyTap.Tapped += (s, e) => {
                 questionDifficultyPicker.Focus();
             };
-            difficulty.GestureRecognizers.Add(gesseSelectDifficulty);
+            difficulty.GestureRecognizers.Add(difficultyTap);
             questionDifficultyPicker.SelectedIndexChanged += (s, e) =>
             {
                 if (questionDifficultyPicker.SelectedIndex != -1)
@@ -180,11 +179,11 @@ namespace GalviZa.Pages
                 }
             };
 
-            var gesseSelectShowMe = new TapGestureRecognizer();
-            gesseSelectShowMe.Tapped += (s, e) => {
+            var showMeTap = new TapGestureRecognizer();
+            showMeTap.Tapped += (s, e) => {
                 questionTypePicker.Focus();
             };
-            showMe.GestureRecognizers.Add(gesseSelectShowMe);
+            showMe.GestureRecognizers.Add(showMeTap);
             questionTypePicker.SelectedIndexChanged += (s, e) =>
             {
                 if (questionTypePicker.SelectedIndex != -1)
@@ -252,9 +251,6 @@ namespace GalviZa.Pages
             // with an inset gets the inset plus 10. Example: insets of 0/44/0 give padding
             // 0/54/0/0.
             Padding = new Thickness(safeInsets.Left == 0 ? 0 : safeInsets.Left + extraOffset, safeInsets.Top == 0 ? topOffset : safeInsets.Top + extraOffset, safeInsets.Right == 0 ? 0 : safeInsets.Right + extraOffset, 0);
-            DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
-            var height = mainDisplayInfo.Height / mainDisplayInfo.Density;
-            var width = mainDisplayInfo.Width / mainDisplayInfo.Density;
             // Sends the raw insets, not the padded values, so other listeners can lay out against
             // the same safe area.
             MessagingCenter.Send<Page, Thickness>(this, "UpdateMenuDimensions", safeInsets);

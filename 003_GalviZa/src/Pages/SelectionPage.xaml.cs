@@ -377,7 +377,7 @@ namespace GalviZa.Pages
             if (numOfCells < MIN_SUBJECT_CELLS)
             {
                 numOfCells = MIN_SUBJECT_CELLS;
-                columnWidth = (int)adjustedWidth / 2 - minSpace;
+                columnWidth = (int)adjustedWidth / MIN_SUBJECT_CELLS - minSpace;
             }
 
             // Whatever width the columns leave over is spread evenly across the numOfCells - 1
@@ -542,10 +542,10 @@ namespace GalviZa.Pages
             }
 
             // Calculate spacing between items such that the maximum number of items can fit
-            var screenWidth = _width - (subjectsContainer.Padding.Left + subjectsContainer.Padding.Right);
-            int numOfCells = (int)Math.Floor(screenWidth / columnWidth);
+            var adjustedWidth = _width - (subjectsContainer.Padding.Left + subjectsContainer.Padding.Right);
+            int numOfCells = (int)Math.Floor(adjustedWidth / columnWidth);
 
-            if ((numOfCells * columnWidth) + (minSpace * (numOfCells - 1)) > screenWidth)
+            if ((numOfCells * columnWidth) + (minSpace * (numOfCells - 1)) > adjustedWidth)
             {
                 numOfCells--;
             }
@@ -554,10 +554,10 @@ namespace GalviZa.Pages
             if (numOfCells < MIN_SUBJECT_CELLS)
             {
                 numOfCells = MIN_SUBJECT_CELLS;
-                columnWidth = (int)screenWidth / 2 - minSpace;
+                columnWidth = (int)adjustedWidth / MIN_SUBJECT_CELLS - minSpace;
             }
 
-            double calcSpaceBetween = (screenWidth - (numOfCells * columnWidth)) / (numOfCells - 1);
+            double calcSpaceBetween = (adjustedWidth - (numOfCells * columnWidth)) / (numOfCells - 1);
             subjectsGrid.ColumnSpacing = calcSpaceBetween;
 
             // Drawn again on each width change, so the placeholders of the last width go first.
