@@ -430,13 +430,12 @@ namespace GalviZa
                 {
                     if (page.Param is int)
                     {
-                        int ci = 0;
-                        ci = (int)page.Param;
-                        if (ci > 0)
+                        int categoryId = (int)page.Param;
+                        if (categoryId > 0)
                         {
-                            await PushAsync(new SelectionPage(page.Title, ci));
+                            await PushAsync(new SelectionPage(page.Title, categoryId));
                         }
-                        else if (ci == -1)
+                        else if (categoryId == -1)
                         {
                             await PushAsync(new SelectionPage("Favourites", -1));
                         }
@@ -538,30 +537,24 @@ namespace GalviZa
                 }
 
                 Stream questionsStream = assembly.GetManifestResourceStream("GalviZa.Resources.Content.quizzes.json");
-                string quizzesString;
                 List<QuizItem> quizzes;
                 using (var reader = new StreamReader(questionsStream))
                 {
-                    quizzesString = reader.ReadToEnd();
-                    quizzes = JsonConvert.DeserializeObject<List<QuizItem>>(quizzesString);
+                    quizzes = JsonConvert.DeserializeObject<List<QuizItem>>(reader.ReadToEnd());
                 }
 
                 Stream builderQuizzesStream = assembly.GetManifestResourceStream("GalviZa.Resources.Content.quizBuilder.json");
-                string builderQuizzesString;
                 List<QuizBuilderItem> quizBuilderQuizzes;
                 using (var reader = new StreamReader(builderQuizzesStream))
                 {
-                    builderQuizzesString = reader.ReadToEnd();
-                    quizBuilderQuizzes = JsonConvert.DeserializeObject<List<QuizBuilderItem>>(builderQuizzesString);
+                    quizBuilderQuizzes = JsonConvert.DeserializeObject<List<QuizBuilderItem>>(reader.ReadToEnd());
                 }
 
                 Stream builderCatsStream = assembly.GetManifestResourceStream("GalviZa.Resources.Content.quizBuilderCats.json");
-                string builderCatsString;
                 List<QuizBuilderCat> quizBuilderCats;
                 using (var reader = new StreamReader(builderCatsStream))
                 {
-                    builderCatsString = reader.ReadToEnd();
-                    quizBuilderCats = JsonConvert.DeserializeObject<List<QuizBuilderCat>>(builderCatsString);
+                    quizBuilderCats = JsonConvert.DeserializeObject<List<QuizBuilderCat>>(reader.ReadToEnd());
                 }
 
                 // The zip is opened here only to count files for the progress total. It is opened

@@ -82,7 +82,7 @@ namespace GalviZa.Elements
                 // rounding uses the default banker's rounding, so 62.5 shows as "62%". An empty
                 // list divides by zero here. In double arithmetic that gives NaN rather than an
                 // exception.
-                percentageScore.Text = Math.Round((100.0 / (double)quizQuestions.Count) * (double)correctAnswers, 0) + "%"; ;
+                percentageScore.Text = Math.Round((100.0 / quizQuestions.Count) * correctAnswers, 0) + "%";
                 skippedScore.Text = "Skipped " + skippedQuestions + "/" + quizQuestions.Count;
                 // Retaking is offered only when at least one answer was missed or skipped.
                 if (correctAnswers == quizQuestions.Count) tryAgain.IsVisible = false;
@@ -272,7 +272,7 @@ namespace GalviZa.Elements
             {
                 ShareTextRequest request = new ShareTextRequest();
                 request.Title = "";
-                request.Text = "I just scored " + Math.Round(100.0 / (double)quizQuestions.Count * (double)correctAnswers, 0) + "% in " + (isQuickQuiz ? "a custom quiz " : "the " + subjectTitle + " category quiz ")+" on the IxraNexAnatomy app, why dont you come join me?";
+                request.Text = "I just scored " + Math.Round(100.0 / quizQuestions.Count * correctAnswers, 0) + "% in " + (isQuickQuiz ? "a custom quiz " : "the " + subjectTitle + " category quiz ")+" on the IxraNexAnatomy app, why dont you come join me?";
                 Share.RequestAsync(request);
 
                 Utilities.LogEvent("share_quiz_results");

@@ -61,7 +61,6 @@ namespace GalviZa.Elements
 
 
                 //show error message
-                var buttons = new List<Button>();
                 var popupItem = new PopupItem();
                 popupItem.title = "";
                 popupItem.content = "";
@@ -176,7 +175,6 @@ namespace GalviZa.Elements
                 //Show loading popup
                 Page tempPage = new Page();
                 //show error message
-                var buttons = new List<Button>();
                 var popupItem = new PopupItem();
                 popupItem.title = "";
                 popupItem.content = "";

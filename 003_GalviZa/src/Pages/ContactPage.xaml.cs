@@ -49,7 +49,6 @@ namespace GalviZa.Pages
                     Utilities.ShowOfflineMessage();
                     return;
                 }
-                var buttons = new List<Button>();
                 // A single popup is filled in by whichever branch runs below, and is always
                 // launched at the end of the handler.
                 PopupItem popupItem = new PopupItem { title = "", content = "", buttons = new List<Button>()};

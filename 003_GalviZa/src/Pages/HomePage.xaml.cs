@@ -17,7 +17,7 @@ namespace GalviZa.Pages
         /// Attached property on ContentPage; defaults to 150 and is reset by UpdateArticleSizes to
         /// 120, 150 or 200 from the display size.
         /// </summary>
-        public static readonly BindableProperty ItemHeightProperty = BindableProperty.CreateAttached("ItemHeight", typeof(int), typeof(ContentPage), (int)150, BindingMode.OneWay);
+        public static readonly BindableProperty ItemHeightProperty = BindableProperty.CreateAttached("ItemHeight", typeof(int), typeof(ContentPage), 150, BindingMode.OneWay);
 
         public int ItemHeight
         {
@@ -50,7 +50,6 @@ namespace GalviZa.Pages
             if (_width == 0) {
                 _width = mainDisplayInfo.Width / mainDisplayInfo.Density;
             }
-            var width = _width;
             // The breakpoint uses the full display width, not _width, so the page size alone does
             // not pick the item height.
             if (mainDisplayInfo.Width / mainDisplayInfo.Density < 700)
@@ -67,13 +66,12 @@ namespace GalviZa.Pages
             {
                 ItemHeight = 200;
             }
-            var itemHeight = ItemHeight;
-            double content = width - 50;
+            double contentWidth = _width - 50;
             double labelSpace = 20;
 
             // Shift leaves room for one item plus its label inside the content width. Example:
             // width 375 gives 375 - 50 - 150 - 20 = 155.
-            popularArticles.PositionShiftValue = (content - (itemHeight) - labelSpace);
+            popularArticles.PositionShiftValue = contentWidth - ItemHeight - labelSpace;
         }
 
         void SetGrid()
@@ -167,8 +165,8 @@ namespace GalviZa.Pages
             // The command parameter must be a boxed int id. Items that have children open a
             // selection list, and leaf items open the tabbed article page.
             tapCommand = new Command(async s => {
-                var ID = (int)s;
-                var item = await App.Database.GetContentAsync(ID);
+                var id = (int)s;
+                var item = await App.Database.GetContentAsync(id);
                 if (item.Children > 0)
                 {
                     await App.PushAsync(new SelectionPage(item.Title, item.ID), true);

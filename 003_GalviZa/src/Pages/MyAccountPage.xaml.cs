@@ -345,7 +345,7 @@ namespace GalviZa.Pages
                         // Correct share of answered questions, rounded up. 2 correct of 3 answered
                         // gives 100/3*2 = 66.67, which becomes 67. With none answered, 100/0 is
                         // infinity and infinity*0 is NaN, which the check below turns into "N/A".
-                        double percentage = Math.Ceiling((((double)100 / (double)answeredTotals[1]) * (double)answeredTotals[2]));
+                        double percentage = Math.Ceiling(100.0 / answeredTotals[1] * answeredTotals[2]);
 
                         activityBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
 
@@ -398,7 +398,7 @@ namespace GalviZa.Pages
                                 {
                                     // Share of correct over total for other users, rounded up in
                                     // the same way as the user's own percentage.
-                                    averagePercentage = Math.Ceiling((((double)100 / (double)thisArticleAverages[0].total) * (double)thisArticleAverages[0].correct));
+                                    averagePercentage = Math.Ceiling(100.0 / thisArticleAverages[0].total * thisArticleAverages[0].correct);
                                 }
                             }
                         }
@@ -475,7 +475,7 @@ namespace GalviZa.Pages
 
                         // Answered share of all questions in the topic. 5 of 20 gives 25. With no
                         // questions the result is NaN, which is shown as 0 with an empty bar.
-                        double comparePercentage = Math.Ceiling((((double)100 / (double)answeredTotals[0]) * (double)answeredTotals[1]));
+                        double comparePercentage = Math.Ceiling(100.0 / answeredTotals[0] * answeredTotals[1]);
                         if (Double.IsNaN(comparePercentage)) comparePercentage = 0;
 
                         compareBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
@@ -578,7 +578,7 @@ namespace GalviZa.Pages
 
                         // With no answered quizzes the value is NaN, which the check below turns into
                         // "N/A", as in the branch above.
-                        double percentage = Math.Ceiling((((double)100 / (double)answeredTotals[1]) * (double)answeredTotals[2]));
+                        double percentage = Math.Ceiling(100.0 / answeredTotals[1] * answeredTotals[2]);
 
                         activityBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
 
@@ -626,7 +626,7 @@ namespace GalviZa.Pages
                                 }
                                 else
                                 {
-                                    averagePercentage = Math.Ceiling((((double)100 / (double)thisArticleAverages[0].total) * (double)thisArticleAverages[0].correct));
+                                    averagePercentage = Math.Ceiling(100.0 / thisArticleAverages[0].total * thisArticleAverages[0].correct);
                                 }
                             }
                         }
@@ -697,7 +697,7 @@ namespace GalviZa.Pages
                             HorizontalOptions = LayoutOptions.Fill
                         };
 
-                        double comparePercentage = Math.Ceiling((((double)100 / (double)answeredTotals[0]) * (double)answeredTotals[1]));
+                        double comparePercentage = Math.Ceiling(100.0 / answeredTotals[0] * answeredTotals[1]);
                         if (Double.IsNaN(comparePercentage)) comparePercentage = 0;
 
                         compareBar.RowDefinitions.Add(new RowDefinition { Height = 4 });
@@ -762,16 +762,13 @@ namespace GalviZa.Pages
                 }
             }
 
-            // Both guards avoid a division by zero when nothing has been answered or there are no
-            // questions. 40 correct of 50 answered gives 80.
-            correctScore = answeredCount == 0 ? 0 : Math.Ceiling((((double)100 / (double)answeredCount) * (double)correctCount));
-            double averagePerformance = totalQuizCount == 0 ? 0 : Math.Ceiling((((double)100 / (double)totalQuizCount) * (double)answeredCount));
-            var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
-            double width = mainDisplayInfo.Width / mainDisplayInfo.Density;
+            // The guard avoids a division by zero when nothing has been answered. 40 correct of 50
+            // answered gives 80.
+            correctScore = answeredCount == 0 ? 0 : Math.Ceiling(100.0 / answeredCount * correctCount);
 
             // Unguarded: with nothing answered this is NaN. Every comparison below is then false,
             // so both counts stay 0.
-            double rawScorePercent = (double)correctCount / (double)answeredCount;
+            double rawScoreRatio = (double)correctCount / answeredCount;
 
             int scoresBelow = 0;
             int scoresEqual = 0;
@@ -779,13 +776,13 @@ namespace GalviZa.Pages
             // half.
             foreach (QuizAverage average in averages)
             {
-                double checkScore = (double)average.correct/(double)average.total;
+                double checkScore = (double)average.correct / average.total;
 
-                if (checkScore == rawScorePercent)
+                if (checkScore == rawScoreRatio)
                 {
                     scoresEqual++;
                 }
-                else if (checkScore < rawScorePercent)
+                else if (checkScore < rawScoreRatio)
                 {
                     scoresBelow++;
                 }
@@ -1324,18 +1321,17 @@ namespace GalviZa.Pages
         /// </summary>
         void SetHeights()
         {
-            int paddingBottom = 25;
+            int minPadding = 25;
             int paddingOther = 10;
 
             var safeInsets = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SafeAreaInsets(this.On<Xamarin.Forms.PlatformConfiguration.iOS>());
 
             // The bottom padding is always 0.
-            Padding = new Thickness(safeInsets.Left == 0 ? 0 : safeInsets.Left + paddingOther, safeInsets.Top == 0 ? paddingBottom : safeInsets.Top + paddingOther, safeInsets.Right == 0 ? 0 : safeInsets.Right + paddingOther, 0);
+            Padding = new Thickness(safeInsets.Left == 0 ? 0 : safeInsets.Left + paddingOther, safeInsets.Top == 0 ? minPadding : safeInsets.Top + paddingOther, safeInsets.Right == 0 ? 0 : safeInsets.Right + paddingOther, 0);
 
             var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
             // The display size is converted from pixels to device-independent units.
             double height = mainDisplayInfo.Height / mainDisplayInfo.Density;
-            double width = mainDisplayInfo.Width / mainDisplayInfo.Density;
 
             mainContent.HeightRequest = height - navBar.Height - Padding.Top;
 

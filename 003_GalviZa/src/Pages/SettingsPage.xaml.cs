@@ -1,5 +1,4 @@
 using GalviZa.Elements;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using Xamarin.Forms.Xaml;
@@ -39,7 +38,6 @@ namespace GalviZa.Pages
             // A side with a zero inset uses the default (0 sides, 25 top). Otherwise the inset
             // plus 10 is used, e.g. a 44 top inset gives 54.
             Padding = new Thickness(safeAreaPadding.Left == 0 ? 0 : safeAreaPadding.Left + headerBuffer, safeAreaPadding.Top == 0 ? header : safeAreaPadding.Top + headerBuffer, safeAreaPadding.Right == 0 ? 0 : safeAreaPadding.Right + headerBuffer, 0);
-            double screenHeight = DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
             MessagingCenter.Send(this as Page, "UpdateMenuDimensions", safeAreaPadding);
         }
         protected override void OnPropertyChanged(string propertyName = null)

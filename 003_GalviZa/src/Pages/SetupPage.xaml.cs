@@ -62,9 +62,6 @@ namespace GalviZa.Pages
         {
             var safeInset = this.On<Xamarin.Forms.PlatformConfiguration.iOS>().SafeAreaInsets();
 
-            DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
-            double height = mainDisplayInfo.Height / mainDisplayInfo.Density;
-
             if (safeInset.Top > 20 && Xamarin.Essentials.DeviceInfo.Platform != Xamarin.Essentials.DevicePlatform.Android)
                 mainFrame.Padding = new Thickness(25, 55, 25, -20);
             else

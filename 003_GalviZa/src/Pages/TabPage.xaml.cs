@@ -88,8 +88,7 @@ namespace GalviZa.Pages
                 {
                     for (int i = 0; i < contents.Count; i++)
                     {
-                        HybridWebViewControl contentX = contents[i];
-                        contentX.BackgroundColor = backgroundColor;
+                        contents[i].BackgroundColor = backgroundColor;
                     }
                 }
                 else if (subscribedContent != null)
@@ -380,8 +379,7 @@ namespace GalviZa.Pages
                 {
                     for (int i = 0; i < contents.Count; i++)
                     {
-                        HybridWebViewControl contentX = contents[i];
-                        SetBackgroundViewColour(contentX);
+                        SetBackgroundViewColour(contents[i]);
                     }
                 }
                 else if (subscribedContent != null)
@@ -462,8 +460,8 @@ namespace GalviZa.Pages
                                     safeAreaDefault.Right == 0 ? 0 : safeAreaDefault.Right + padding,
                                     0);
             // All sizes here are in device-independent units: pixels divided by density.
-            var canvasHeight = (double)DeviceDisplay.MainDisplayInfo.Height / (double)DeviceDisplay.MainDisplayInfo.Density;
-            int adHeight = 0;
+            var canvasHeight = DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
+            int adHeight;
             if (App.GetShowNativeBanner())
             {
                 // The ad height is in units too: a 50-unit banner takes 50 off the content height.
@@ -481,11 +479,11 @@ namespace GalviZa.Pages
             var ab = AbsoluteLayout.GetLayoutBounds(tabBar);
             AbsoluteLayout.SetLayoutBounds(tabBar, new Rectangle(ab.X, ab.Y, ab.Width, tabHeight));
             // Add padding to the tabs so that they are tappable on non-notched devices outside This wasn't happening in the xaml, so adding it here
-            double tabY = safeArea.Bottom;
-            articleTab.Padding = new Thickness(articleTab.Padding.Left, articleTab.Padding.Top, articleTab.Padding.Right, tabY);
-            imagesTab.Padding = new Thickness(imagesTab.Padding.Left, imagesTab.Padding.Top, imagesTab.Padding.Right, tabY);
-            quizTab.Padding = new Thickness(quizTab.Padding.Left, quizTab.Padding.Top, quizTab.Padding.Right, tabY);
-            bodyTab.Padding = new Thickness(bodyTab.Padding.Left, bodyTab.Padding.Top, bodyTab.Padding.Right, tabY);
+            double tabBottomPadding = safeArea.Bottom;
+            articleTab.Padding = new Thickness(articleTab.Padding.Left, articleTab.Padding.Top, articleTab.Padding.Right, tabBottomPadding);
+            imagesTab.Padding = new Thickness(imagesTab.Padding.Left, imagesTab.Padding.Top, imagesTab.Padding.Right, tabBottomPadding);
+            quizTab.Padding = new Thickness(quizTab.Padding.Left, quizTab.Padding.Top, quizTab.Padding.Right, tabBottomPadding);
+            bodyTab.Padding = new Thickness(bodyTab.Padding.Left, bodyTab.Padding.Top, bodyTab.Padding.Right, tabBottomPadding);
             // We need to fine for the navbar height
             var h = canvasHeight - Padding.Top - navBar.Height - tabBar.Height - adHeight;
             webViewContainer.HeightRequest = images.HeightRequest = quiz.HeightRequest = h;
@@ -657,10 +655,10 @@ namespace GalviZa.Pages
             // get 180 each.
             if (tabBar.ColumnDefinitions.Count < 3)
             {
-                var canvasWidth = DeviceDisplay.MainDisplayInfo.Width / (double)DeviceDisplay.MainDisplayInfo.Density;
+                var canvasWidth = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
                 for (int i = 0; i < tabBar.ColumnDefinitions.Count; i++)
                 {
-                    tabBar.ColumnDefinitions[i].Width = canvasWidth / (double)tabBar.ColumnDefinitions.Count;
+                    tabBar.ColumnDefinitions[i].Width = canvasWidth / tabBar.ColumnDefinitions.Count;
                 }
             }
             if (contents.Count > 0)
@@ -875,8 +873,7 @@ namespace GalviZa.Pages
                     {
                         for (int i = 0; i < contents.Count; i++)
                         {
-                            HybridWebViewControl contentX = contents[i];
-                            SetBackgroundViewColour(contentX);
+                            SetBackgroundViewColour(contents[i]);
                         }
                     }
                     else if (subscribedContent != null)
