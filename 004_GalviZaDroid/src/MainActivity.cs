@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using GalviZa;
 
-using System.Collections.Generic;
 using Xamarin.Forms;
 using Android.Gms.Ads;
 using Com.Rentania.Humansdk;
@@ -39,8 +38,6 @@ namespace GalviZa.Droid
             base.OnCreate(savedInstanceState);
 
             MobileAds.Initialize(ApplicationContext);
-
-            var testDeviceIds = new List<string> { "TEST_DEVICE_ID_1", "TEST_DEVICE_ID_2" };
 
             // Flags take effect only if set before Forms.Init.
             Forms.SetFlags("AppTheme_Experimental", "RadioButton_Experimental");

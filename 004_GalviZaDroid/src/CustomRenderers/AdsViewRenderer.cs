@@ -36,10 +36,9 @@ namespace GalviZa.Droid.CustomRenderers
                 Android.Views.IWindowManager windowManager = context.GetSystemService(Context.WindowService).JavaCast<Android.Views.IWindowManager>();
                 var displayMetrics = new Android.Util.DisplayMetrics();
                 windowManager.DefaultDisplay.GetMetrics(displayMetrics);
-                // The name is misleading: this is the density, not a width. Example: 1080 px /
-                // 2.625 = 411 dp.
-                float widthDp = context.Resources.DisplayMetrics.Density;
-                int adWidth = (int)(displayMetrics.WidthPixels / widthDp);
+                // Example: 1080 px / 2.625 = 411 dp.
+                float density = context.Resources.DisplayMetrics.Density;
+                int adWidth = (int)(displayMetrics.WidthPixels / density);
                 AdSize adaptiveAdSize = AdSize.GetCurrentOrientationAnchoredAdaptiveBannerAdSize(context, adWidth);
 
                 var ad = new Api.AdManagerAdView(context);

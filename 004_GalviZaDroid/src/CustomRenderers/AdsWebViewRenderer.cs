@@ -92,8 +92,7 @@ namespace GalviZa.Droid.CustomRenderers
                 settings.MediaPlaybackRequiresUserGesture = false;
                 settings.MixedContentMode = MixedContentHandling.AlwaysAllow;
                 
-                var userAgent = settings.UserAgentString;
-                settings.UserAgentString = userAgent + " adpushup-webview";
+                settings.UserAgentString += " adpushup-webview";
 
                 // API 22 is the threshold this code uses; below it, only the global accept-cookie
                 // flag is set.
@@ -113,16 +112,16 @@ namespace GalviZa.Droid.CustomRenderers
                     // Assumes the initial Source is a UrlWebViewSource; any other source type
                     // makes this cast throw.
                     Control.LoadUrl(((UrlWebViewSource)e.NewElement.Source).Url);
-                    e.NewElement.PropertyChanged += OnElementPropertyChanged;
+                    e.NewElement.PropertyChanged += OnAdElementPropertyChanged;
                 }
                 if (e.OldElement != null)
                 {
-                    e.OldElement.PropertyChanged -= OnElementPropertyChanged;
+                    e.OldElement.PropertyChanged -= OnAdElementPropertyChanged;
                 }
             } 
         }
 
-        void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        void OnAdElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // A URL source takes priority; an HTML source is loaded with no base URL.
             if (e.PropertyName == Xamarin.Forms.WebView.SourceProperty.PropertyName)
@@ -147,7 +146,7 @@ namespace GalviZa.Droid.CustomRenderers
             // Element may already be null here, once it has been detached.
             if (disposing && Element != null)
             {
-                Element.PropertyChanged -= OnElementPropertyChanged;
+                Element.PropertyChanged -= OnAdElementPropertyChanged;
             }
 
             base.Dispose(disposing);

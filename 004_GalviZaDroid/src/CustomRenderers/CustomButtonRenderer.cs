@@ -1,7 +1,4 @@
 using Android.Content;
-using Android.Text;
-using Android.Text.Style;
-using Android.Widget;
 
 [assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Button), typeof(GalviZa.Droid.CustomRenderers.CustomButtonRenderer) )]
 namespace GalviZa.Droid.CustomRenderers
@@ -16,8 +13,7 @@ namespace GalviZa.Droid.CustomRenderers
         {
             base.OnElementChanged(e);
             // Turns off the platform's default all-caps styling so button text appears as written.
-            var aButton = (TextView)Control;
-            aButton.SetAllCaps(false);
+            Control.SetAllCaps(false);
         }
     }
 }

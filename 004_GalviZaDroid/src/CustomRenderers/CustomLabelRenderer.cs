@@ -30,7 +30,7 @@ namespace GalviZa.Droid.CustomRenderers
             if (label == null)
                 return;
             // Parses the color's string form into its first three parts, then divides each by 255.
-            var strColor = label.UnderlineColor.ToString().Split(',');
+            var strColor = label.UnderlineColor.Split(',');
             color = new Xamarin.Forms.Color(Double.Parse(strColor[0]) / 255,
                 Double.Parse(strColor[1]) / 255, Double.Parse(strColor[2]) / 255);
         }
@@ -38,28 +38,28 @@ namespace GalviZa.Droid.CustomRenderers
         protected override void OnDraw(Android.Graphics.Canvas canvas)
         {
             base.OnDraw(canvas);
-            var details = Control;
+            var textView = Control;
 
-            if (details.LineCount > 0)
+            if (textView.LineCount > 0)
             {
               
-                for (int i = 0; i < details.LineCount; i++)
+                for (int i = 0; i < textView.LineCount; i++)
                 {
                     Rect bounds = new Rect();
 
-                    int lineStart = details.Layout.GetLineStart(i);
-                    int lineEnd = details.Layout.GetLineEnd(i);
-                    details.GetLineBounds(i, bounds);
+                    int lineStart = textView.Layout.GetLineStart(i);
+                    int lineEnd = textView.Layout.GetLineEnd(i);
+                    textView.GetLineBounds(i, bounds);
 
 
                     // Each underline is a 10 px bar at the bottom of its line.
                     bounds.Top = bounds.Bottom - 10;
 
                     int left = bounds.Left;
-                    bounds.Left = left + (int)details.Layout.GetPrimaryHorizontal(lineStart);
+                    bounds.Left = left + (int)textView.Layout.GetPrimaryHorizontal(lineStart);
                     // Every line except the last ends one character early, so the trailing space
                     // or break is not underlined.
-                    bounds.Right = left + (int)details.Layout.GetPrimaryHorizontal((i == details.LineCount - 1) ? lineEnd : lineEnd - 1);
+                    bounds.Right = left + (int)textView.Layout.GetPrimaryHorizontal((i == textView.LineCount - 1) ? lineEnd : lineEnd - 1);
 
                     canvas.DrawRect(bounds, new Paint { Color = color.ToAndroid() });
                 }

@@ -1,6 +1,5 @@
 using System;
 using GalviZa.Droid.Interfaces;
-using Android.Util;
 using GalviZa.Interfaces;
 
 using Xamarin.Forms;
@@ -84,8 +83,7 @@ namespace GalviZa.Droid.Interfaces
         }
         public int GetAPILevel()
         {
-            int v = (int)Android.OS.Build.VERSION.SdkInt;
-            return v;
+            return (int)Android.OS.Build.VERSION.SdkInt;
 
         }
         /// <summary>
@@ -93,8 +91,7 @@ namespace GalviZa.Droid.Interfaces
         /// </summary>
         public int GetDisplayHeight()
         {
-            DisplayMetrics dpm = Android.Content.Res.Resources.System.DisplayMetrics;
-            return dpm.HeightPixels;
+            return Android.Content.Res.Resources.System.DisplayMetrics.HeightPixels;
         }
     }
 }
