@@ -56,18 +56,18 @@ public class HKHuman : global::Java.Lang.Object
 		set
 		{
 			// A null value becomes a zero handle, so the Java field is set to null.
-			IntPtr intPtr = JNIEnv.ToLocalJniHandle(value);
+			IntPtr native_value = JNIEnv.ToLocalJniHandle(value);
 			try
 			{
 				// Invalid marks the handle as borrowed, so SetValue does not take it over. The
 				// Java field keeps its own reference once the store is done.
-				_members.InstanceFields.SetValue("annotations.Lcom/rentania/humansdk/HKAnnotations;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("annotations.Lcom/rentania/humansdk/HKAnnotations;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
 				// Deleting here frees the temporary local reference even if the store throws.
 				// Without it, local references pile up on repeated sets.
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -83,14 +83,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = global::Android.Runtime.JavaList.ToLocalJniHandle(value);
+			IntPtr native_value = global::Android.Runtime.JavaList.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("apiEvents.Ljava/util/ArrayList;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("apiEvents.Ljava/util/ArrayList;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -104,14 +104,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = global::Android.Runtime.JavaList.ToLocalJniHandle(value);
+			IntPtr native_value = global::Android.Runtime.JavaList.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("apiFunctions.Ljava/util/ArrayList;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("apiFunctions.Ljava/util/ArrayList;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -125,14 +125,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = JNIEnv.ToLocalJniHandle(value);
+			IntPtr native_value = JNIEnv.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("camera.Lcom/rentania/humansdk/HKCamera;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("camera.Lcom/rentania/humansdk/HKCamera;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -146,14 +146,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = JNIEnv.ToLocalJniHandle(value);
+			IntPtr native_value = JNIEnv.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("scene.Lcom/rentania/humansdk/HKScene;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("scene.Lcom/rentania/humansdk/HKScene;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -167,14 +167,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = JNIEnv.ToLocalJniHandle(value);
+			IntPtr native_value = JNIEnv.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("timeline.Lcom/rentania/humansdk/HKTimeline;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("timeline.Lcom/rentania/humansdk/HKTimeline;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -188,14 +188,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = JNIEnv.ToLocalJniHandle(value);
+			IntPtr native_value = JNIEnv.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("ui.Lcom/rentania/humansdk/HKUI;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("ui.Lcom/rentania/humansdk/HKUI;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -210,14 +210,14 @@ public class HKHuman : global::Java.Lang.Object
 		set
 		{
 			// A null string passes a zero handle and stores Java null.
-			IntPtr intPtr = JNIEnv.NewString(value);
+			IntPtr native_value = JNIEnv.NewString(value);
 			try
 			{
-				_members.InstanceFields.SetValue("version.Ljava/lang/String;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("version.Ljava/lang/String;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -231,14 +231,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		set
 		{
-			IntPtr intPtr = global::Android.Runtime.JavaDictionary.ToLocalJniHandle(value);
+			IntPtr native_value = global::Android.Runtime.JavaDictionary.ToLocalJniHandle(value);
 			try
 			{
-				_members.InstanceFields.SetValue("webGlInfo.Ljava/util/Map;", this, new JniObjectReference(intPtr, JniObjectReferenceType.Invalid));
+				_members.InstanceFields.SetValue("webGlInfo.Ljava/util/Map;", this, new JniObjectReference(native_value, JniObjectReferenceType.Invalid));
 			}
 			finally
 			{
-				JNIEnv.DeleteLocalRef(intPtr);
+				JNIEnv.DeleteLocalRef(native_value);
 			}
 		}
 	}
@@ -264,14 +264,14 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		try
 		{
-			JniArgumentValue* value = stackalloc JniArgumentValue[1];
-			value[0] = new JniArgumentValue(container == null ? IntPtr.Zero : container.Handle);
+			JniArgumentValue* __args = stackalloc JniArgumentValue[1];
+			__args[0] = new JniArgumentValue(container == null ? IntPtr.Zero : container.Handle);
 			// Creation is split around SetHandle. When GetType() is a subclass, the Java
 			// constructor runs in FinishCreateInstance, and any overridden method it calls must
 			// already find this peer bound.
-			JniObjectReference val = _members.InstanceMethods.StartCreateInstance("(Landroid/widget/RelativeLayout;)V", GetType(), value);
-			SetHandle(val.Handle, JniHandleOwnership.TransferLocalRef);
-			_members.InstanceMethods.FinishCreateInstance("(Landroid/widget/RelativeLayout;)V", this, value);
+			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance("(Landroid/widget/RelativeLayout;)V", GetType(), __args);
+			SetHandle(__r.Handle, JniHandleOwnership.TransferLocalRef);
+			_members.InstanceMethods.FinishCreateInstance("(Landroid/widget/RelativeLayout;)V", this, __args);
 		}
 		finally
 		{
@@ -291,21 +291,21 @@ public class HKHuman : global::Java.Lang.Object
 		}
 		// The map is converted before the try because its local reference must be deleted in the
 		// finally, after the constructor has used it.
-		IntPtr intPtr = global::Android.Runtime.JavaDictionary<HumanUIOptions, global::Java.Lang.Boolean>.ToLocalJniHandle(uiOptionsMap!);
+		IntPtr native_uiOptionsMap = global::Android.Runtime.JavaDictionary<HumanUIOptions, global::Java.Lang.Boolean>.ToLocalJniHandle(uiOptionsMap!);
 		try
 		{
-			JniArgumentValue* value = stackalloc JniArgumentValue[2];
-			value[0] = new JniArgumentValue(container == null ? IntPtr.Zero : container.Handle);
-			value[1] = new JniArgumentValue(intPtr);
-			JniObjectReference val = _members.InstanceMethods.StartCreateInstance("(Landroid/widget/RelativeLayout;Ljava/util/HashMap;)V", GetType(), value);
-			SetHandle(val.Handle, JniHandleOwnership.TransferLocalRef);
-			_members.InstanceMethods.FinishCreateInstance("(Landroid/widget/RelativeLayout;Ljava/util/HashMap;)V", this, value);
+			JniArgumentValue* __args = stackalloc JniArgumentValue[2];
+			__args[0] = new JniArgumentValue(container == null ? IntPtr.Zero : container.Handle);
+			__args[1] = new JniArgumentValue(native_uiOptionsMap);
+			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance("(Landroid/widget/RelativeLayout;Ljava/util/HashMap;)V", GetType(), __args);
+			SetHandle(__r.Handle, JniHandleOwnership.TransferLocalRef);
+			_members.InstanceMethods.FinishCreateInstance("(Landroid/widget/RelativeLayout;Ljava/util/HashMap;)V", this, __args);
 		}
 		finally
 		{
 			// Released only after FinishCreateInstance, because the Java constructor reads the map
 			// during that call.
-			JNIEnv.DeleteLocalRef(intPtr);
+			JNIEnv.DeleteLocalRef(native_uiOptionsMap);
 			GC.KeepAlive(container);
 			GC.KeepAlive(uiOptionsMap);
 		}
@@ -387,21 +387,21 @@ public class HKHuman : global::Java.Lang.Object
 	[global::Android.Runtime.Register("findModel", "(Ljava/lang/String;)[Lcom/rentania/humansdk/HKModel;", "GetFindModel_Ljava_lang_String_Handler")]
 	public virtual unsafe HKModel?[]? FindModel(string? ICD)
 	{
-		IntPtr intPtr = JNIEnv.NewString(ICD);
+		IntPtr native_ICD = JNIEnv.NewString(ICD);
 		try
 		{
-			JniArgumentValue* value = stackalloc JniArgumentValue[1];
-			value[0] = new JniArgumentValue(intPtr);
-			JniObjectReference val = _members.InstanceMethods.InvokeVirtualObjectMethod("findModel.(Ljava/lang/String;)[Lcom/rentania/humansdk/HKModel;", this, value);
+			JniArgumentValue* __args = stackalloc JniArgumentValue[1];
+			__args[0] = new JniArgumentValue(native_ICD);
+			JniObjectReference __rm = _members.InstanceMethods.InvokeVirtualObjectMethod("findModel.(Ljava/lang/String;)[Lcom/rentania/humansdk/HKModel;", this, __args);
 			// The array's local reference is taken over by the conversion. Each element is wrapped
 			// as an HKModel.
-			return (HKModel?[]?)JNIEnv.GetArray(val.Handle, JniHandleOwnership.TransferLocalRef, typeof(HKModel));
+			return (HKModel?[]?)JNIEnv.GetArray(__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof(HKModel));
 		}
 		finally
 		{
 			// The argument string is released only after the Java method has returned, because it
 			// is read during the call.
-			JNIEnv.DeleteLocalRef(intPtr);
+			JNIEnv.DeleteLocalRef(native_ICD);
 		}
 	}
 
@@ -425,16 +425,16 @@ public class HKHuman : global::Java.Lang.Object
 	public virtual unsafe void Load(string? modelId)
 	{
 		// A null modelId reaches Java as null.
-		IntPtr intPtr = JNIEnv.NewString(modelId);
+		IntPtr native_modelId = JNIEnv.NewString(modelId);
 		try
 		{
-			JniArgumentValue* value = stackalloc JniArgumentValue[1];
-			value[0] = new JniArgumentValue(intPtr);
-			_members.InstanceMethods.InvokeVirtualVoidMethod("load.(Ljava/lang/String;)V", this, value);
+			JniArgumentValue* __args = stackalloc JniArgumentValue[1];
+			__args[0] = new JniArgumentValue(native_modelId);
+			_members.InstanceMethods.InvokeVirtualVoidMethod("load.(Ljava/lang/String;)V", this, __args);
 		}
 		finally
 		{
-			JNIEnv.DeleteLocalRef(intPtr);
+			JNIEnv.DeleteLocalRef(native_modelId);
 		}
 	}
 
@@ -460,11 +460,11 @@ public class HKHuman : global::Java.Lang.Object
 	{
 		try
 		{
-			JniArgumentValue* value = stackalloc JniArgumentValue[1];
+			JniArgumentValue* __args = stackalloc JniArgumentValue[1];
 			// A non-null listener must derive from Java.Lang.Object, since it needs a Java handle
 			// to pass. Any other implementation fails this cast with InvalidCastException.
-			value[0] = new JniArgumentValue(bodyInterface == null ? IntPtr.Zero : ((global::Java.Lang.Object)(object)bodyInterface).Handle);
-			_members.InstanceMethods.InvokeVirtualVoidMethod("setInterface.(Lcom/rentania/humansdk/HKHumanInterface;)V", this, value);
+			__args[0] = new JniArgumentValue(bodyInterface == null ? IntPtr.Zero : ((global::Java.Lang.Object)bodyInterface).Handle);
+			_members.InstanceMethods.InvokeVirtualVoidMethod("setInterface.(Lcom/rentania/humansdk/HKHumanInterface;)V", this, __args);
 		}
 		finally
 		{

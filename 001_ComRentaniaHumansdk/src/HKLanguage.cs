@@ -80,17 +80,17 @@ public sealed class HKLanguage : global::Java.Lang.Enum
 	[Register("valueOf", "(Ljava/lang/String;)Lcom/rentania/humansdk/HKLanguage;", "")]
 	public unsafe static HKLanguage? ValueOf(string? name)
 	{
-		IntPtr intPtr = JNIEnv.NewString(name);
+		IntPtr native_name = JNIEnv.NewString(name);
 		try
 		{
-			JniArgumentValue* intoArgs = stackalloc JniArgumentValue[1];
-			intoArgs[0] = new JniArgumentValue(intPtr);
-			JniObjectReference val = _members.StaticMethods.InvokeObjectMethod("valueOf.(Ljava/lang/String;)Lcom/rentania/humansdk/HKLanguage;", intoArgs);
-			return global::Java.Lang.Object.GetObject<HKLanguage>(val.Handle, JniHandleOwnership.TransferLocalRef);
+			JniArgumentValue* __args = stackalloc JniArgumentValue[1];
+			__args[0] = new JniArgumentValue(native_name);
+			JniObjectReference __rm = _members.StaticMethods.InvokeObjectMethod("valueOf.(Ljava/lang/String;)Lcom/rentania/humansdk/HKLanguage;", __args);
+			return global::Java.Lang.Object.GetObject<HKLanguage>(__rm.Handle, JniHandleOwnership.TransferLocalRef);
 		}
 		finally
 		{
-			JNIEnv.DeleteLocalRef(intPtr);
+			JNIEnv.DeleteLocalRef(native_name);
 		}
 	}
 
